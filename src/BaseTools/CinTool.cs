@@ -150,11 +150,11 @@ namespace BaseTools
                 Point2d point1 = new Point2d(targetPoint.X, basePoint.Y);
                 Point2d point2 = new Point2d(basePoint.X, targetPoint.Y);
                 data = new Point2dCollection();
-                data.Add(GeometryAlgTool.ToPoint2d(basePoint));
+                data.Add(GeometryAlgorithmFunc.ToPoint2d(basePoint));
                 data.Add(point1);
-                data.Add(GeometryAlgTool.ToPoint2d(targetPoint));
+                data.Add(GeometryAlgorithmFunc.ToPoint2d(targetPoint));
                 data.Add(point2);
-                data.Add(GeometryAlgTool.ToPoint2d(basePoint));
+                data.Add(GeometryAlgorithmFunc.ToPoint2d(basePoint));
             }
             return data;
         }

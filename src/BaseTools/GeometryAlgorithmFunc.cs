@@ -373,5 +373,13 @@ namespace BaseTools
         }
 
 
+
+        /// <summary>
+        /// 三维点转二维点（取X、Y）
+        /// </summary>
+        public static Point2d ToPoint2d(Point3d point)
+        {
+            return new Point2d(point.X, point.Y);
+        }
     }
 }

@@ -5,7 +5,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;   
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
-using Autodesk.AutoCAD.Internal;
 using Autodesk.AutoCAD.Runtime;
 
 namespace BaseTools
@@ -1064,9 +1063,9 @@ namespace BaseTools
             Tvs[3] = new TypedValue((int)DxfCode.Operator, "AND>");
          
             SelectionFilter SSF = new SelectionFilter(Tvs);
-            // 0.001 is passed with pt to GeometryAlgTool to build the polygon used for the
+            // 0.001 is passed with pt to GeometryAlgorithmFunc to build the polygon used for the
             // crossing test.
-            Point3dCollection pc = GeometryAlgTool.PointTOPointcollection(pt,0.001);
+            Point3dCollection pc = GeometryAlgorithmFunc.PointTOPointcollection(pt,0.001);
 
             // A crossing polygon, so any line that enters or touches the polygon is included, not
             // only lines that pass exactly through pt.

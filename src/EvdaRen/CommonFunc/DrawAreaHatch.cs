@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
-using EvdaRen.BaseTools;
+using BaseTools;
 using EvdaRen.Model;
 using Autodesk.AutoCAD.Colors;
 
