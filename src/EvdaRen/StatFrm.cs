@@ -232,7 +232,7 @@ namespace EvdaRen
                     dr["楼号"] = item.Text;
 
                     dr["不计容面积[地下建筑面积]"] = dt.Rows[dt.Rows.Count - 1]["不计容面积[地下建筑面积]"];
-                    dr["停车位（位数)"] = dt.Rows[dt.Rows.Count - 1]["停车位（位数)"];
+                    dr["停车位（位数）"] = dt.Rows[dt.Rows.Count - 1]["停车位（位数）"];
 
 
                     dtOneBaseMent.Rows.Add(dr);
