@@ -8,12 +8,7 @@ namespace Autodesk.AutoCAD.Colors
         ByLayer = 192,
         ByBlock = 193,
         ByColor = 194,
-        ByAci = 195,
-        ByPen = 196,
-        Foreground = 197,
-        LayerOff = 198,
-        LayerFrozen = 199,
-        None = 200
+        ByAci = 195
     }
 
     public sealed class Color
@@ -31,18 +26,12 @@ namespace Autodesk.AutoCAD.Colors
         }
 
         public ColorMethod ColorMethod { get; }
-        public bool IsByLayer => ColorMethod == ColorMethod.ByLayer || (ColorMethod == ColorMethod.ByAci && index == 256);
-        public bool IsByBlock => ColorMethod == ColorMethod.ByBlock || (ColorMethod == ColorMethod.ByAci && index == 0);
-        public bool IsByAci => ColorMethod == ColorMethod.ByAci;
-        public bool IsByColor => ColorMethod == ColorMethod.ByColor;
 
         /// <summary>The colour index: 0 ByBlock, 256 ByLayer, 1..255 ACI; for an RGB colour the nearest ACI.</summary>
         public short ColorIndex => index >= 0 ? index : NearestIndex();
-
-        public byte Red => ColorValue.R;
-        public byte Green => ColorValue.G;
-        public byte Blue => ColorValue.B;
-        public System.Drawing.Color ColorValue => index < 0 ? System.Drawing.Color.FromArgb(r, g, b) : AciToRgb(index);
+        public byte Red => index < 0 ? r : AciToRgb(index).R;
+        public byte Green => index < 0 ? g : AciToRgb(index).G;
+        public byte Blue => index < 0 ? b : AciToRgb(index).B;
 
         /// <summary>The given index is kept whatever the method; 0 and 256 mean ByBlock and ByLayer.</summary>
         public static Color FromColorIndex(ColorMethod colorMethod, short colorIndex)
@@ -54,7 +43,6 @@ namespace Autodesk.AutoCAD.Colors
         public static Color FromRgb(byte red, byte green, byte blue) => new Color(ColorMethod.ByColor, -1, red, green, blue);
         public static Color FromColor(System.Drawing.Color color) => FromRgb(color.R, color.G, color.B);
 
-        /// <summary>Index of the nearest ACI colour (1..255) to an RGB value.</summary>
         private short NearestIndex()
         {
             short best = 7;
@@ -104,30 +92,6 @@ namespace Autodesk.AutoCAD.Colors
             }
             return System.Drawing.Color.FromArgb((int)(rgb[0] * 255), (int)(rgb[1] * 255), (int)(rgb[2] * 255));
         }
-
-        public override bool Equals(object obj) => obj is Color c && c.ColorMethod == ColorMethod && c.index == index && c.r == r && c.g == g && c.b == b;
-        public override int GetHashCode() => index ^ (r << 8) ^ (g << 16) ^ (b << 24);
-
-        public override string ToString()
-        {
-            if (IsByLayer)
-            {
-                return "BYLAYER";
-            }
-            if (IsByBlock)
-            {
-                return "BYBLOCK";
-            }
-            return index >= 0 ? index.ToString() : r + "," + g + "," + b;
-        }
-    }
-
-    public enum TransparencyMethod
-    {
-        ByLayer = 0,
-        ByBlock = 1,
-        ByAlpha = 2,
-        ErrorValue = 3
     }
 
     public struct Transparency
@@ -135,20 +99,9 @@ namespace Autodesk.AutoCAD.Colors
         public Transparency(byte alpha)
         {
             Alpha = alpha;
-            TransparencyMethod = TransparencyMethod.ByAlpha;
-        }
-
-        public Transparency(TransparencyMethod method)
-        {
-            Alpha = 255;
-            TransparencyMethod = method;
         }
 
         /// <summary>255 is opaque, 0 fully transparent.</summary>
         public byte Alpha { get; }
-        public TransparencyMethod TransparencyMethod { get; }
-        public bool IsByAlpha => TransparencyMethod == TransparencyMethod.ByAlpha;
-        public bool IsByLayer => TransparencyMethod == TransparencyMethod.ByLayer;
-        public override string ToString() => IsByAlpha ? Alpha.ToString() : TransparencyMethod.ToString();
     }
 }

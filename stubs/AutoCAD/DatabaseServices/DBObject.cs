@@ -36,7 +36,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId OwnerId => Owner == null ? ObjectId.Null : Owner.ObjectId;
         public bool IsErased { get; private set; }
         public bool IsWriteEnabled { get; internal set; }
-        public bool IsReadEnabled => true;
 
         /// <summary>There is no native object behind a stand-in object.</summary>
         public IntPtr UnmanagedObject => IntPtr.Zero;
@@ -171,10 +170,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Color Color { get; set; } = Color.FromColorIndex(ColorMethod.ByLayer, 256);
         public Transparency Transparency { get; set; }
-        public LineWeight LineWeight { get; set; } = LineWeight.ByLayer;
-        public string Linetype { get; set; } = "ByLayer";
-        public bool Visible { get; set; } = true;
-        public ObjectId BlockId => OwnerId;
 
         public int ColorIndex
         {
@@ -263,11 +258,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
-        public void IntersectWith(Entity entityPointer, Intersect intersectType, Point3dCollection points, long thisGraphicSystemMarker, long otherGraphicSystemMarker)
-        {
-            IntersectWith(entityPointer, intersectType, points, IntPtr.Zero, IntPtr.Zero);
-        }
-
         internal List<Point3d[]> Segments()
         {
             List<Point3d> pts = OutlinePoints();
@@ -296,18 +286,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
         }
 
-        public Entity GetTransformedCopy(Matrix3d transform)
-        {
-            var c = (Entity)Copy();
-            c.TransformBy(transform);
-            return c;
-        }
-
+        /// <summary>Highlighting shows only on screen; the drawing does not change.</summary>
         public void Highlight()
-        {
-        }
-
-        public void Unhighlight()
         {
         }
 

@@ -47,9 +47,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId BlockTableId => Blocks.ObjectId;
         public ObjectId LayerTableId => Layers.ObjectId;
         public ObjectId RegAppTableId => RegApps.ObjectId;
-        public ObjectId NamedObjectsDictionaryId => namedObjects.ObjectId;
         public ObjectId GroupDictionaryId => groups.ObjectId;
-        public ObjectId CurrentSpaceId => ModelSpace.ObjectId;
         internal BlockTableRecord ModelSpace => (BlockTableRecord)Blocks.Find(BlockTableRecord.ModelSpace, false);
 
         /// <summary>The current layer, on which new entities are put.</summary>
@@ -164,7 +162,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 if (src.Obj is BlockTableRecord b)
                 {
-                    mapping?.Add(new IdPair(src, dest.ImportBlock(b, cloning, mapping, "").ObjectId, true));
+                    mapping?.Add(new IdPair(src, dest.ImportBlock(b, cloning, mapping, "").ObjectId));
                 }
                 else if (src.Obj is Entity e && id.Obj is BlockTableRecord target)
                 {
@@ -193,14 +191,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>This drawing (node 0) and the xref blocks it holds, each referenced from node 0.</summary>
         public XrefGraph GetHostDwgXrefGraph(bool includeGhosts)
         {
-            var root = new XrefGraphNode(Path.GetFileNameWithoutExtension(Filename), ObjectId.Null, false);
+            var root = new XrefGraphNode(Path.GetFileNameWithoutExtension(Filename));
             var graph = new XrefGraph();
             graph.Nodes.Add(root);
             foreach (BlockTableRecord b in Blocks.Records.OfType<BlockTableRecord>().Where(r => !r.IsErased && r.IsFromExternalReference))
             {
-                var node = new XrefGraphNode(b.Name, b.ObjectId, false);
+                var node = new XrefGraphNode(b.Name);
                 root.Outs.Add(node);
-                node.Ins.Add(root);
                 graph.Nodes.Add(node);
             }
             return graph;
@@ -237,7 +234,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 return existing;
             }
             BlockTableRecord btr = DefineBlock(name, src.Origin);
-            btr.Comments = src.Comments;
             CopyEntities(src, btr, mapping, prefix);
             return btr;
         }
@@ -260,7 +256,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 ((BlockReference)c).BlockTableRecord = ImportBlock(b, DuplicateRecordCloning.Ignore, mapping, prefix).ObjectId;
             }
             to.AppendEntity(c);
-            mapping?.Add(new IdPair(e.ObjectId, c.ObjectId, true));
+            mapping?.Add(new IdPair(e.ObjectId, c.ObjectId));
             foreach (AttributeReference a in (e as BlockReference)?.AttributeCollection.Items.Where(x => !x.IsErased) ?? Enumerable.Empty<AttributeReference>())
             {
                 var ac = (AttributeReference)a.Copy();
@@ -294,7 +290,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public Transaction TopTransaction => active.LastOrDefault();
-        public int NumberOfActiveTransactions => active.Count;
 
         public Transaction StartTransaction()
         {
@@ -304,8 +299,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public DBObject GetObject(ObjectId id, OpenMode mode) => Transaction.Open(id, mode, false);
-        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased) => Transaction.Open(id, mode, openErased);
-        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased, bool forceOpenOnLockedLayer) => Transaction.Open(id, mode, openErased);
 
         /// <summary>The object entered the database when it was appended; nothing is left to record.</summary>
         public void AddNewlyCreatedDBObject(DBObject obj, bool add)
@@ -341,7 +334,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public DBObject GetObject(ObjectId id, OpenMode mode) => Open(id, mode, false);
         public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased) => Open(id, mode, openErased);
-        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased, bool forceOpenOnLockedLayer) => Open(id, mode, openErased);
 
         /// <summary>The object entered the database when it was appended; nothing is left to record.</summary>
         public void AddNewlyCreatedDBObject(DBObject obj, bool add)
@@ -349,38 +341,33 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public void Commit() => TransactionManager.End(this);
-        public void Abort() => TransactionManager.End(this);
         public void Dispose() => TransactionManager.End(this);
     }
 
     public class GraphNode
     {
-        internal readonly List<GraphNode> Outs = new List<GraphNode>(), Ins = new List<GraphNode>();
+        internal readonly List<GraphNode> Outs = new List<GraphNode>();
         public int NumOut => Outs.Count;
-        public int NumIn => Ins.Count;
         public GraphNode Out(int index) => Outs[index];
-        public GraphNode In(int index) => Ins[index];
     }
 
     public class XrefGraphNode : GraphNode
     {
-        internal XrefGraphNode(string name, ObjectId blockTableRecordId, bool isNested)
+        internal XrefGraphNode(string name)
         {
             Name = name;
-            BlockTableRecordId = blockTableRecordId;
-            IsNested = isNested;
         }
 
         public string Name { get; }
-        public ObjectId BlockTableRecordId { get; }
-        public bool IsNested { get; }
+
+        /// <summary>Whether the xref is reached through another xref; the stand-in loads no xrefs of xrefs.</summary>
+        public bool IsNested => false;
     }
 
     public class XrefGraph
     {
         internal readonly List<XrefGraphNode> Nodes = new List<XrefGraphNode>();
         public int NumNodes => Nodes.Count;
-        public XrefGraphNode RootNode => Nodes[0];
         public XrefGraphNode GetXrefNode(int nodeIndex) => Nodes[nodeIndex];
     }
 

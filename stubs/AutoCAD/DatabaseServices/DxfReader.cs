@@ -76,7 +76,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
                         db.Blocks.Add(block);
                     }
                     block.Origin = r.P(10);
-                    block.Comments = r.S(4);
                     block.IsFromExternalReference = (r.I(70) & 4) != 0;
                     block.IsFromOverlayReference = (r.I(70) & 8) != 0;
                     block.PathName = r.S(1);
@@ -103,7 +102,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     {
                         if (seqOwner is Polyline2d p2)
                         {
-                            p2.AppendVertex(new Vertex2d(e.OutlinePoints()[0], r.D(42), r.D(40), r.D(41), 0) { Layer = e.Layer });
+                            p2.AppendVertex(new Vertex2d(e.OutlinePoints()[0], r.D(42), 0, 0, 0) { Layer = e.Layer });
                         }
                         else if (seqOwner is Polyline3d p3)
                         {
@@ -158,7 +157,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     e = new Line(r.P(10), r.P(11));
                     break;
                 case "LWPOLYLINE":
-                    var pl = new Polyline { Closed = (r.I(70) & 1) != 0, Elevation = r.D(38), ConstantWidth = r.D(43) };
+                    var pl = new Polyline { Closed = (r.I(70) & 1) != 0, Elevation = r.D(38) };
                     int n = -1;
                     foreach (Group g in r.G)
                     {
@@ -201,8 +200,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     t.TextString = r.S(1);
                     t.Rotation = r.D(50) * deg;
                     t.WidthFactor = r.D(41, 1);
-                    t.Oblique = r.D(51) * deg;
-                    t.TextStyleName = r.S(7, "Standard");
                     t.HorizontalMode = (TextHorizontalMode)r.I(72);
                     t.VerticalMode = (TextVerticalMode)r.I(r.Type == "TEXT" ? 73 : 74);
                     e = t;
@@ -215,8 +212,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                         Width = r.D(41),
                         Attachment = (AttachmentPoint)r.I(71, 1),
                         Contents = string.Concat(r.G.Where(g => g.Code == 3).Select(g => g.Value)) + r.S(1),
-                        Rotation = r.Has(11) ? new Vector2d(r.D(11), r.D(21)).Angle : r.D(50),
-                        TextStyleName = r.S(7, "Standard")
+                        Rotation = r.Has(11) ? new Vector2d(r.D(11), r.D(21)).Angle : r.D(50)
                     };
                     e = mt;
                     break;
@@ -254,9 +250,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 e.Transparency = new Transparency((byte)r.I(440));
             }
-            e.LineWeight = (LineWeight)r.I(370, -1);
-            e.Linetype = r.S(6, "ByLayer");
-            e.Visible = r.I(60) == 0;
             e.XData = XData(r);
             return e;
         }

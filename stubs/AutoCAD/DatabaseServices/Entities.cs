@@ -10,9 +10,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 {
     public abstract class Curve : Entity
     {
-        public virtual Point3d StartPoint => OutlinePoints().FirstOrDefault();
-        public virtual Point3d EndPoint => OutlineClosed ? StartPoint : OutlinePoints().LastOrDefault();
-
         /// <summary>Area enclosed by the outline (closed or not), in its own plane.</summary>
         public virtual double Area => Math.Abs(PlaneArea(OutlinePoints()));
 
@@ -115,9 +112,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             EndPoint = pointer2;
         }
 
-        public new Point3d StartPoint { get; set; }
-        public new Point3d EndPoint { get; set; }
-        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
+        public Point3d StartPoint { get; set; }
+        public Point3d EndPoint { get; set; }
         public Vector3d Delta => EndPoint - StartPoint;
         public double Length => Delta.Length;
 
@@ -139,7 +135,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         private class Vertex
         {
             public Point2d P;
-            public double Bulge, StartWidth, EndWidth;
+            public double Bulge;
         }
 
         private List<Vertex> vertices = new List<Vertex>();
@@ -148,61 +144,47 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
         }
 
-        public Polyline(int vertices)
-        {
-        }
-
         public bool Closed { get; set; }
         public double Elevation { get; set; }
-        public double ConstantWidth { get; set; }
-        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
         public int NumberOfVertices => vertices.Count;
         internal override string DxfName => "LWPOLYLINE";
         internal override bool OutlineClosed => Closed;
 
+        /// <summary>Inserts a vertex; the stand-in keeps no segment widths.</summary>
         public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth)
         {
-            vertices.Insert(index, new Vertex { P = pt, Bulge = bulge, StartWidth = startWidth, EndWidth = endWidth });
+            vertices.Insert(index, new Vertex { P = pt, Bulge = bulge });
         }
 
-        public void RemoveVertexAt(int index) => vertices.RemoveAt(index);
         public Point2d GetPoint2dAt(int index) => vertices[index].P;
         public Point3d GetPoint3dAt(int index) => new Point3d(vertices[index].P.X, vertices[index].P.Y, Elevation);
         public void SetPointAt(int index, Point2d pt) => vertices[index].P = pt;
-        public double GetBulgeAt(int index) => vertices[index].Bulge;
         public void SetBulgeAt(int index, double bulge) => vertices[index].Bulge = bulge;
-        public double GetStartWidthAt(int index) => vertices[index].StartWidth;
-        public double GetEndWidthAt(int index) => vertices[index].EndWidth;
 
         private List<Point3d> Vertices3d() => Enumerable.Range(0, vertices.Count).Select(GetPoint3dAt).ToList();
         public override double Area => BulgeArea(Vertices3d(), vertices.Select(v => v.Bulge).ToList(), Closed);
-        public double Length => Segments().Sum(s => s[0].DistanceTo(s[1]));
         internal override List<Point3d> OutlinePoints() => BulgeOutline(Vertices3d(), vertices.Select(v => v.Bulge).ToList(), Closed);
         internal override List<Point3d> GripPoints() => Vertices3d();
 
         public override void TransformBy(Matrix3d transform)
         {
             bool mirrored = Vector3d.XAxis.TransformBy(transform).CrossProduct(Vector3d.YAxis.TransformBy(transform)).Z < 0;
-            double s = transform.GetScale();
             for (int i = 0; i < vertices.Count; i++)
             {
                 Point3d p = GetPoint3dAt(i).TransformBy(transform);
                 vertices[i].P = new Point2d(p.X, p.Y);
                 vertices[i].Bulge = mirrored ? -vertices[i].Bulge : vertices[i].Bulge;
-                vertices[i].StartWidth *= s;
-                vertices[i].EndWidth *= s;
                 if (i == 0)
                 {
                     Elevation = p.Z;
                 }
             }
-            ConstantWidth *= s;
         }
 
         internal override DBObject Copy()
         {
             var c = (Polyline)base.Copy();
-            c.vertices = vertices.Select(v => new Vertex { P = v.P, Bulge = v.Bulge, StartWidth = v.StartWidth, EndWidth = v.EndWidth }).ToList();
+            c.vertices = vertices.Select(v => new Vertex { P = v.P, Bulge = v.Bulge }).ToList();
             return c;
         }
     }
@@ -210,22 +192,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
     /// <summary>A vertex of a 2D polyline (owned by it).</summary>
     public class Vertex2d : Entity
     {
-        public Vertex2d()
-        {
-        }
-
         public Vertex2d(Point3d position, double bulge, double startWidth, double endWidth, double tangent)
         {
             Position = position;
             Bulge = bulge;
-            StartWidth = startWidth;
-            EndWidth = endWidth;
         }
 
         public Point3d Position { get; set; }
         public double Bulge { get; set; }
-        public double StartWidth { get; set; }
-        public double EndWidth { get; set; }
         internal override string ClassName => "AcDb2dVertex";
         internal override string DxfName => "VERTEX";
         internal override List<Point3d> OutlinePoints() => new List<Point3d> { Position };
@@ -235,10 +209,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     /// <summary>A vertex of a 3D polyline (owned by it).</summary>
     public class PolylineVertex3d : Entity
     {
-        public PolylineVertex3d()
-        {
-        }
-
         public PolylineVertex3d(Point3d position)
         {
             Position = position;
@@ -259,22 +229,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
         }
 
-        public Polyline2d(Poly2dType type, Point3dCollection vertices, double elevation, bool closed, double startWidth, double endWidth, DoubleCollection bulges)
-        {
-            PolyType = type;
-            Elevation = elevation;
-            Closed = closed;
-            for (int i = 0; i < vertices.Count; i++)
-            {
-                AppendVertex(new Vertex2d(vertices[i], bulges != null && i < bulges.Count ? bulges[i] : 0, startWidth, endWidth, 0));
-            }
-        }
-
         public bool Closed { get; set; }
-        public Poly2dType PolyType { get; set; }
         public double Elevation { get; set; }
-        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
-        public double Length => Segments().Sum(s => s[0].DistanceTo(s[1]));
         internal override string ClassName => "AcDb2dPolyline";
         internal override string DxfName => "POLYLINE";
         internal override bool OutlineClosed => Closed;
@@ -307,7 +263,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Polyline3d(Poly3dType type, Point3dCollection vertices, bool closed)
         {
-            PolyType = type;
             Closed = closed;
             foreach (Point3d p in vertices)
             {
@@ -316,7 +271,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public bool Closed { get; set; }
-        public Poly3dType PolyType { get; set; }
         public double Length => Segments().Sum(s => s[0].DistanceTo(s[1]));
         internal override string ClassName => "AcDb3dPolyline";
         internal override string DxfName => "POLYLINE";
@@ -354,8 +308,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Point3d Center { get; set; }
         public double Radius { get; set; }
         public Vector3d Normal { get; set; } = Vector3d.ZAxis;
-        public double Diameter => 2 * Radius;
-        public double Circumference => 2 * Math.PI * Radius;
         public override double Area => Math.PI * Radius * Radius;
         internal override bool OutlineClosed => true;
 
@@ -388,12 +340,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public double Height { get; set; } = 2.5;
         public double Rotation { get; set; }
         public double WidthFactor { get; set; } = 1;
-        public double Oblique { get; set; }
         public string TextString { get; set; } = "";
-        public string TextStyleName { get; set; } = "Standard";
         public TextHorizontalMode HorizontalMode { get; set; }
         public TextVerticalMode VerticalMode { get; set; }
-        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
         public bool IsDefaultAlignment => HorizontalMode == TextHorizontalMode.TextLeft && VerticalMode == TextVerticalMode.TextBase;
         internal override string ClassName => "AcDbText";
         internal override string PlainText => TextString;
@@ -445,62 +394,20 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public class AttributeDefinition : DBText
     {
-        public AttributeDefinition()
-        {
-        }
-
-        public AttributeDefinition(Point3d position, string text, string tag, string prompt, ObjectId style)
-        {
-            Position = position;
-            TextString = text;
-            Tag = tag;
-            Prompt = prompt;
-        }
-
         public string Tag { get; set; } = "";
         public string Prompt { get; set; } = "";
         public bool Constant { get; set; }
         public bool Invisible { get; set; }
-        public bool Preset { get; set; }
-        public bool Verifiable { get; set; }
         internal override string ClassName => "AcDbAttributeDefinition";
         internal override string DxfName => "ATTDEF";
     }
 
     public class AttributeReference : DBText
     {
-        public AttributeReference()
-        {
-        }
-
-        public AttributeReference(Point3d position, string text, string tag, ObjectId style)
-        {
-            Position = position;
-            TextString = text;
-            Tag = tag;
-        }
-
         public string Tag { get; set; } = "";
         public bool Invisible { get; set; }
         internal override string ClassName => "AcDbAttribute";
         internal override string DxfName => "ATTRIB";
-
-        /// <summary>Takes the definition's tag, text and placement, moved by the block transform.</summary>
-        public void SetAttributeFromBlock(AttributeDefinition attributeDefinition, Matrix3d blockTransform)
-        {
-            Tag = attributeDefinition.Tag;
-            TextString = attributeDefinition.TextString;
-            Invisible = attributeDefinition.Invisible;
-            Position = attributeDefinition.Position;
-            AlignmentPoint = attributeDefinition.AlignmentPoint;
-            Height = attributeDefinition.Height;
-            Rotation = attributeDefinition.Rotation;
-            WidthFactor = attributeDefinition.WidthFactor;
-            HorizontalMode = attributeDefinition.HorizontalMode;
-            VerticalMode = attributeDefinition.VerticalMode;
-            Layer = attributeDefinition.Layer;
-            TransformBy(blockTransform);
-        }
     }
 
     /// <summary>Multiline text; Text is Contents without its format codes.</summary>
@@ -511,10 +418,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public double TextHeight { get; set; } = 2.5;
         public double Width { get; set; }
         public double Rotation { get; set; }
-        public double LineSpacingFactor { get; set; } = 1;
         public AttachmentPoint Attachment { get; set; } = AttachmentPoint.TopLeft;
         public Vector3d Normal { get; set; } = Vector3d.ZAxis;
-        public string TextStyleName { get; set; } = "Standard";
         internal override string PlainText => Contents;
         internal override bool OutlineClosed => true;
 
@@ -529,13 +434,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
-        public double ActualWidth => Width > 0 ? Width : Text.Split('\n').Max(l => DBText.TextWidth(l)) * TextHeight;
-        public double ActualHeight => TextHeight * (1 + (Text.Split('\n').Length - 1) * 1.667 * LineSpacingFactor);
-
+        /// <summary>The text's box: Width (or the longest line) wide, lines 1.667 heights apart.</summary>
         internal override List<Point3d> OutlinePoints()
         {
             int a = (int)Attachment - 1;
-            double w = ActualWidth, h = ActualHeight;
+            string[] lines = Text.Split('\n');
+            double w = Width > 0 ? Width : lines.Max(l => DBText.TextWidth(l)) * TextHeight, h = TextHeight * (1 + (lines.Length - 1) * 1.667);
             return DBText.Box(Location, -(a % 3) * w / 2, -h + (a / 3) * h / 2, w, h, Rotation);
         }
 
@@ -579,9 +483,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             this.owner = owner;
         }
 
-        public int Count => Items.Count(a => !a.IsErased);
-        public ObjectId this[int index] => Items.Where(a => !a.IsErased).ElementAt(index).ObjectId;
-
         public ObjectId AppendAttribute(AttributeReference attributeToAdd)
         {
             Items.Add(attributeToAdd);
@@ -609,10 +510,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId BlockTableRecord { get; set; }
         public Scale3d ScaleFactors { get; set; } = new Scale3d(1);
         public double Rotation { get; set; }
-        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
         public AttributeCollection AttributeCollection { get; private set; }
         public string Name => (BlockTableRecord.Obj as BlockTableRecord)?.Name ?? "";
-        public ObjectId DynamicBlockTableRecord => BlockTableRecord;
         internal override string DxfName => "INSERT";
         internal override bool OutlineClosed => true;
         internal override IEnumerable<DBObject> SubObjects() => AttributeCollection.Items;
@@ -680,7 +579,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public double Dimgap { get; set; } = 0.625;
         public bool HasArrowHead { get; set; } = true;
         public ObjectId Annotation { get; set; }
-        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
 
         public void AppendVertex(Point3d vertex) => vertices.Add(vertex);
         public void RemoveLastVertex() => vertices.RemoveAt(vertices.Count - 1);
@@ -706,23 +604,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
     /// <summary>A hatch: its pattern and its boundary loops (the outlines of the boundary objects when they were appended).</summary>
     public class Hatch : Entity
     {
-        private class Loop
-        {
-            public HatchLoopTypes Type;
-            public List<Point3d> Points;
-            public List<ObjectId> Ids;
-        }
-
-        private List<Loop> loops = new List<Loop>();
+        private List<List<Point3d>> loops = new List<List<Point3d>>();
 
         public string PatternName { get; private set; } = "";
         public HatchPatternType PatternType { get; private set; }
-        public double PatternScale { get; set; } = 1;
-        public double PatternAngle { get; set; }
-        public double PatternSpace { get; set; } = 1;
         public bool Associative { get; set; }
-        public double Elevation { get; set; }
-        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
         public int NumberOfLoops => loops.Count;
         internal override bool OutlineClosed => true;
 
@@ -734,40 +620,25 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public void AppendLoop(HatchLoopTypes loopType, ObjectIdCollection dbObjIds)
         {
-            var ents = dbObjIds.Select(id => (Entity)id.Obj).ToList();
-            loops.Add(new Loop { Type = loopType, Points = ents.SelectMany(e => e.OutlinePoints()).ToList(), Ids = dbObjIds.ToList() });
+            loops.Add(dbObjIds.SelectMany(id => ((Entity)id.Obj).OutlinePoints()).ToList());
         }
-
-        public void AppendLoop(HatchLoopTypes loopType, Point2dCollection vertices, DoubleCollection bulges)
-        {
-            var pts = vertices.Select(v => new Point3d(v.X, v.Y, Elevation)).ToList();
-            var b = pts.Select((p, i) => bulges != null && i < bulges.Count ? bulges[i] : 0).ToList();
-            loops.Add(new Loop { Type = loopType, Points = Curve.BulgeOutline(pts, b, true), Ids = new List<ObjectId>() });
-        }
-
-        public HatchLoopTypes LoopTypeAt(int loopIndex) => loops[loopIndex].Type;
-        public ObjectIdCollection GetAssociatedObjectIdsAt(int loopIndex) => new ObjectIdCollection(loops[loopIndex].Ids.ToArray());
 
         /// <summary>The first loop's area less the areas of the other loops.</summary>
-        public double Area => Math.Abs(loops.Select((l, i) => (i == 0 ? 1 : -1) * Curve.PlaneArea(l.Points)).Sum());
+        public double Area => Math.Abs(loops.Select((l, i) => (i == 0 ? 1 : -1) * Curve.PlaneArea(l)).Sum());
 
         /// <summary>The fill is drawn from the loops as they are; there is nothing to compute.</summary>
         public void EvaluateHatch(bool underEstimateNumLines)
         {
         }
 
-        internal override List<Point3d> OutlinePoints() => loops.Count == 0 ? new List<Point3d>() : loops[0].Points.ToList();
-        internal override IEnumerable<Point3d> ExtentPoints() => loops.SelectMany(l => l.Points).ToList();
-
-        public override void TransformBy(Matrix3d transform)
-        {
-            loops.ForEach(l => l.Points = l.Points.Select(p => p.TransformBy(transform)).ToList());
-        }
+        internal override List<Point3d> OutlinePoints() => loops.Count == 0 ? new List<Point3d>() : loops[0].ToList();
+        internal override IEnumerable<Point3d> ExtentPoints() => loops.SelectMany(l => l).ToList();
+        public override void TransformBy(Matrix3d transform) => loops = loops.Select(l => l.Select(p => p.TransformBy(transform)).ToList()).ToList();
 
         internal override DBObject Copy()
         {
             var c = (Hatch)base.Copy();
-            c.loops = loops.Select(l => new Loop { Type = l.Type, Points = l.Points.ToList(), Ids = new List<ObjectId>() }).ToList();
+            c.loops = loops.Select(l => l.ToList()).ToList();
             return c;
         }
     }

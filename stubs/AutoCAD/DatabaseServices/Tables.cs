@@ -26,7 +26,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public bool Has(string key) => Find(key, false) != null;
-        public bool Has(ObjectId id) => id.Obj is SymbolTableRecord r && r.Owner == this && !r.IsErased;
 
         /// <summary>The record of that name (an erased one only when no live one has it).</summary>
         public ObjectId this[string key] => (Find(key, true) ?? throw new Runtime.Exception(Runtime.ErrorStatus.KeyNotFound, key)).ObjectId;
@@ -69,10 +68,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsFrozen { get; set; }
         public bool IsLocked { get; set; }
         public bool IsPlottable { get; set; } = true;
-        public bool IsHidden { get; set; }
         public LineWeight LineWeight { get; set; } = LineWeight.ByLineWeightDefault;
-        public string Description { get; set; } = "";
-        public Transparency Transparency { get; set; }
 
         internal void CopyFrom(LayerTableRecord r)
         {
@@ -82,8 +78,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             IsLocked = r.IsLocked;
             IsPlottable = r.IsPlottable;
             LineWeight = r.LineWeight;
-            Description = r.Description;
-            Transparency = r.Transparency;
         }
     }
 
@@ -95,13 +89,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal readonly List<Entity> Entities = new List<Entity>();
 
         public Point3d Origin { get; set; }
-        public string Comments { get; set; } = "";
         public string PathName { get; set; } = "";
         public bool IsFromExternalReference { get; set; }
         public bool IsFromOverlayReference { get; set; }
         public bool IsLayout => Name.Equals(ModelSpace, StringComparison.OrdinalIgnoreCase) || Name.StartsWith(PaperSpace, StringComparison.OrdinalIgnoreCase);
         public bool IsAnonymous => Name.StartsWith("*") && !IsLayout;
-        public bool HasAttributeDefinitions => Entities.Any(e => e is AttributeDefinition && !e.IsErased);
 
         public ObjectId AppendEntity(Entity entity)
         {
@@ -114,20 +106,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return entity.ObjectId;
         }
 
-        /// <summary>The live references to this block in the database.</summary>
-        public ObjectIdCollection GetBlockReferenceIds(bool directOnly, bool forceValidity)
-        {
-            var ids = new ObjectIdCollection();
-            foreach (BlockTableRecord b in Db.Blocks.Records.Where(r => !r.IsErased))
-            {
-                foreach (Entity e in b.Entities.Where(e => !e.IsErased && e is BlockReference br && br.BlockTableRecord.Obj == this))
-                {
-                    ids.Add(e.ObjectId);
-                }
-            }
-            return ids;
-        }
-
         public IEnumerator<ObjectId> GetEnumerator() => Entities.Where(e => !e.IsErased).Select(e => e.ObjectId).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -138,9 +116,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Point2d CenterPoint { get; set; }
         public double Height { get; set; } = 1;
         public double Width { get; set; } = 1;
-        public Point3d Target { get; set; }
-        public Vector3d ViewDirection { get; set; } = Vector3d.ZAxis;
-        public double ViewTwist { get; set; }
     }
 
     public struct DBDictionaryEntry
@@ -162,9 +137,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         private int IndexOf(string key) => entries.FindIndex(e => string.Equals(e.Key, key, StringComparison.OrdinalIgnoreCase) && !e.Value.IsErased);
 
-        public int Count => entries.Count(e => !e.Value.IsErased);
-        public bool Contains(string key) => IndexOf(key) >= 0;
-        public bool Contains(ObjectId id) => entries.Any(e => e.Value == id.Obj && !e.Value.IsErased);
 
         public ObjectId GetAt(string key)
         {
@@ -193,15 +165,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return newValue.ObjectId;
         }
 
-        public ObjectId Remove(string key)
-        {
-            ObjectId id = GetAt(key);
-            entries.RemoveAt(IndexOf(key));
-            return id;
-        }
-
-        internal string NameOf(DBObject obj) => entries.FirstOrDefault(e => e.Value == obj).Key ?? "";
-
         public IEnumerator<DBDictionaryEntry> GetEnumerator() => entries.Where(e => !e.Value.IsErased).Select(e => new DBDictionaryEntry(e.Key, e.Value.ObjectId)).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -211,20 +174,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         private readonly List<ObjectId> ids = new List<ObjectId>();
 
-        public Group()
-        {
-        }
-
-        public Group(string description, bool selectable)
-        {
-            Description = description;
-            Selectable = selectable;
-        }
-
-        public string Description { get; set; } = "";
-        public bool Selectable { get; set; } = true;
-        public string Name => (Owner as DBDictionary)?.NameOf(this) ?? "";
-        public int NumEntities => ids.Count(i => !i.IsErased);
         public bool Has(Entity entity) => ids.Contains(entity.ObjectId);
 
         public void Append(ObjectId id)
@@ -235,16 +184,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
-        public void Append(ObjectIdCollection ids)
-        {
-            foreach (ObjectId id in ids)
-            {
-                Append(id);
-            }
-        }
-
-        public void Remove(ObjectId id) => ids.Remove(id);
-        public void Clear() => ids.Clear();
         public ObjectId[] GetAllEntityIds() => ids.Where(i => !i.IsErased).ToArray();
     }
 

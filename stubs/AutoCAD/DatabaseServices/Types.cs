@@ -11,8 +11,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public enum OpenMode
     {
         ForRead = 0,
-        ForWrite = 1,
-        ForNotify = 2
+        ForWrite = 1
     }
 
     public enum Intersect
@@ -107,14 +106,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         Duplicate = 256
     }
 
-    public enum Poly2dType
-    {
-        SimplePoly = 0,
-        FitCurvePoly = 1,
-        QuadSplinePoly = 2,
-        CubicSplinePoly = 3
-    }
-
     public enum Poly3dType
     {
         SimplePoly = 0,
@@ -124,59 +115,22 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public enum DuplicateRecordCloning
     {
-        NotApplicable = 0,
         Ignore = 1,
-        Replace = 2,
-        XrefMangleName = 3,
-        MangleName = 4
+        Replace = 2
     }
 
     /// <summary>DXF group codes, as used in typed values, selection filters and xdata.</summary>
     public enum DxfCode
     {
-        Invalid = -9999,
         Operator = -4,
-        XDataStart = -3,
-        End = -1,
         Start = 0,
         Text = 1,
         BlockName = 2,
-        AttributeTag = 2,
-        SymbolTableName = 2,
-        AttributePrompt = 3,
-        Handle = 5,
-        LinetypeName = 6,
-        TextStyleName = 7,
         LayerName = 8,
         XCoordinate = 10,
         Coordinates = 10,
-        YCoordinate = 20,
-        ZCoordinate = 30,
-        Elevation = 38,
-        Thickness = 39,
-        Real = 40,
-        TxtSize = 40,
-        Angle = 50,
-        Visibility = 60,
-        Color = 62,
-        Int16 = 70,
-        Int32 = 90,
-        LineWeight = 370,
         ExtendedDataAsciiString = 1000,
-        ExtendedDataRegAppName = 1001,
-        ExtendedDataControlString = 1002,
-        ExtendedDataLayerName = 1003,
-        ExtendedDataBinaryChunk = 1004,
-        ExtendedDataHandle = 1005,
-        ExtendedDataXCoordinate = 1010,
-        ExtendedDataWorldXCoordinate = 1011,
-        ExtendedDataWorldXDisp = 1012,
-        ExtendedDataWorldXDir = 1013,
-        ExtendedDataReal = 1040,
-        ExtendedDataDist = 1041,
-        ExtendedDataScale = 1042,
-        ExtendedDataInteger16 = 1070,
-        ExtendedDataInteger32 = 1071
+        ExtendedDataRegAppName = 1001
     }
 
     public struct Handle
@@ -191,7 +145,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     /// <summary>Refers to an object of a database; the Null id refers to none.</summary>
-    public struct ObjectId : IComparable<ObjectId>
+    public struct ObjectId
     {
         internal readonly DBObject Obj;
 
@@ -202,13 +156,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public static ObjectId Null => default(ObjectId);
         public bool IsNull => Obj == null;
-        public bool IsValid => Obj != null;
         public bool IsErased => Obj != null && Obj.IsErased;
         public Handle Handle => Obj == null ? new Handle(0) : Obj.Handle;
         public Database Database => Obj?.Database;
-        public DBObject GetObject(OpenMode mode) => Transaction.Open(this, mode, false);
-        public DBObject GetObject(OpenMode mode, bool openErased) => Transaction.Open(this, mode, openErased);
-        public int CompareTo(ObjectId other) => Handle.Value.CompareTo(other.Handle.Value);
         public static bool operator ==(ObjectId a, ObjectId b) => ReferenceEquals(a.Obj, b.Obj);
         public static bool operator !=(ObjectId a, ObjectId b) => !ReferenceEquals(a.Obj, b.Obj);
         public override bool Equals(object obj) => obj is ObjectId id && id == this;
@@ -235,25 +185,21 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public class IdPair
     {
-        public IdPair(ObjectId key, ObjectId value, bool isCloned)
+        internal IdPair(ObjectId key, ObjectId value)
         {
             Key = key;
             Value = value;
-            IsCloned = isCloned;
         }
 
         public ObjectId Key { get; }
         public ObjectId Value { get; }
-        public bool IsCloned { get; }
     }
 
     /// <summary>Source id to clone id, filled by the cloning calls.</summary>
     public class IdMapping : IEnumerable<IdPair>, IDisposable
     {
         private readonly List<IdPair> pairs = new List<IdPair>();
-        public void Add(IdPair pair) => pairs.Add(pair);
-        public IdPair this[ObjectId key] => pairs.FirstOrDefault(p => p.Key == key) ?? throw new Runtime.Exception(Runtime.ErrorStatus.KeyNotFound);
-        public bool Contains(ObjectId key) => pairs.Any(p => p.Key == key);
+        internal void Add(IdPair pair) => pairs.Add(pair);
         public IEnumerator<IdPair> GetEnumerator() => pairs.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 
@@ -270,15 +216,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
             Value = value;
         }
 
-        public TypedValue(int typeCode) : this(typeCode, null)
-        {
-        }
-
         public short TypeCode { get; }
         public object Value { get; }
         public override string ToString() => "(" + TypeCode + "," + Value + ")";
-        public override bool Equals(object obj) => obj is TypedValue t && t.TypeCode == TypeCode && Equals(t.Value, Value);
-        public override int GetHashCode() => TypeCode ^ (Value?.GetHashCode() ?? 0);
     }
 
     public sealed class ResultBuffer : IEnumerable<TypedValue>, IDisposable
@@ -298,7 +238,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public TypedValue[] AsArray() => values.ToArray();
         public IEnumerator<TypedValue> GetEnumerator() => values.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-        public override string ToString() => "(" + string.Join("", values) + ")";
 
         public void Dispose()
         {
@@ -309,50 +248,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         private bool set;
 
-        public Extents3d(Point3d min, Point3d max)
-        {
-            MinPoint = min;
-            MaxPoint = max;
-            set = true;
-        }
-
         public Point3d MinPoint { get; private set; }
         public Point3d MaxPoint { get; private set; }
 
-        public void Set(Point3d min, Point3d max)
-        {
-            MinPoint = min;
-            MaxPoint = max;
-            set = true;
-        }
-
         public void AddPoint(Point3d p)
         {
-            if (!set)
-            {
-                Set(p, p);
-                return;
-            }
-            MinPoint = new Point3d(Math.Min(MinPoint.X, p.X), Math.Min(MinPoint.Y, p.Y), Math.Min(MinPoint.Z, p.Z));
-            MaxPoint = new Point3d(Math.Max(MaxPoint.X, p.X), Math.Max(MaxPoint.Y, p.Y), Math.Max(MaxPoint.Z, p.Z));
+            MinPoint = set ? new Point3d(Math.Min(MinPoint.X, p.X), Math.Min(MinPoint.Y, p.Y), Math.Min(MinPoint.Z, p.Z)) : p;
+            MaxPoint = set ? new Point3d(Math.Max(MaxPoint.X, p.X), Math.Max(MaxPoint.Y, p.Y), Math.Max(MaxPoint.Z, p.Z)) : p;
+            set = true;
         }
-
-        public void AddExtents(Extents3d e)
-        {
-            AddPoint(e.MinPoint);
-            AddPoint(e.MaxPoint);
-        }
-
-        public void TransformBy(Matrix3d m)
-        {
-            Point3d a = MinPoint, b = MaxPoint;
-            set = false;
-            for (int i = 0; i < 8; i++)
-            {
-                AddPoint(new Point3d((i & 1) == 0 ? a.X : b.X, (i & 2) == 0 ? a.Y : b.Y, (i & 4) == 0 ? a.Z : b.Z).TransformBy(m));
-            }
-        }
-
-        public override string ToString() => "(" + MinPoint + "," + MaxPoint + ")";
     }
 }

@@ -10,9 +10,6 @@ namespace Autodesk.AutoCAD.Geometry
         /// <summary>The curve as straight pieces; line segments and composites of them are what callers build.</summary>
         internal abstract List<Point3d[]> Pieces();
 
-        public abstract Point3d StartPoint { get; }
-        public abstract Point3d EndPoint { get; }
-
         public BoundBlock3d BoundBlock
         {
             get
@@ -20,34 +17,22 @@ namespace Autodesk.AutoCAD.Geometry
                 var b = new BoundBlock3d();
                 foreach (Point3d[] s in Pieces())
                 {
-                    b.Extend(s[0]).Extend(s[1]);
+                    b.Extend(s[0]);
+                    b.Extend(s[1]);
                 }
                 return b;
             }
         }
 
-        public PointOnCurve3d GetClosestPointTo(Point3d point) => GetClosestPointTo(point, Tolerance.Global);
-
-        public PointOnCurve3d GetClosestPointTo(Point3d point, Tolerance tol)
+        public PointOnCurve3d GetClosestPointTo(Point3d point)
         {
-            Point3d best = StartPoint;
-            foreach (Point3d[] s in Pieces())
-            {
-                Point3d p = SegmentMath.ClosestOnSegment(s[0], s[1], point);
-                if (p.DistanceTo(point) < best.DistanceTo(point))
-                {
-                    best = p;
-                }
-            }
-            return new PointOnCurve3d(this, best);
+            return new PointOnCurve3d(Pieces().Select(s => SegmentMath.ClosestOnSegment(s[0], s[1], point)).OrderBy(p => p.DistanceTo(point)).First());
         }
 
         /// <summary>The pair of mutually closest points: [0] on this curve, [1] on the other.</summary>
-        public PointOnCurve3d[] GetClosestPointTo(Curve3d other) => GetClosestPointTo(other, Tolerance.Global);
-
-        public PointOnCurve3d[] GetClosestPointTo(Curve3d other, Tolerance tol)
+        public PointOnCurve3d[] GetClosestPointTo(Curve3d other)
         {
-            Point3d bestA = StartPoint, bestB = other.StartPoint;
+            Point3d bestA = default(Point3d), bestB = default(Point3d);
             double best = double.MaxValue;
             foreach (Point3d[] s in Pieces())
             {
@@ -62,22 +47,16 @@ namespace Autodesk.AutoCAD.Geometry
                     }
                 }
             }
-            return new[] { new PointOnCurve3d(this, bestA), new PointOnCurve3d(other, bestB) };
+            return new[] { new PointOnCurve3d(bestA), new PointOnCurve3d(bestB) };
         }
 
         public double GetDistanceTo(Point3d point) => GetClosestPointTo(point).Point.DistanceTo(point);
-
-        public bool IsOn(Point3d point) => IsOn(point, Tolerance.Global);
-        public bool IsOn(Point3d point, Tolerance tol) => GetDistanceTo(point) <= tol.EqualPoint;
+        public bool IsOn(Point3d point) => GetDistanceTo(point) <= SegmentMath.EqualPoint;
     }
 
     public class LineSegment3d : Curve3d
     {
         private readonly Point3d start, end;
-
-        public LineSegment3d()
-        {
-        }
 
         public LineSegment3d(Point3d start, Point3d end)
         {
@@ -85,11 +64,6 @@ namespace Autodesk.AutoCAD.Geometry
             this.end = end;
         }
 
-        public override Point3d StartPoint => start;
-        public override Point3d EndPoint => end;
-        public double Length => start.DistanceTo(end);
-        public Point3d MidPoint => start + (end - start) / 2;
-        public Vector3d Direction => (end - start).GetNormal();
         internal override List<Point3d[]> Pieces() => new List<Point3d[]> { new[] { start, end } };
     }
 
@@ -102,21 +76,16 @@ namespace Autodesk.AutoCAD.Geometry
             this.curves = (Curve3d[])curves.Clone();
         }
 
-        public Curve3d[] GetCurves() => (Curve3d[])curves.Clone();
-        public override Point3d StartPoint => curves[0].StartPoint;
-        public override Point3d EndPoint => curves[curves.Length - 1].EndPoint;
         internal override List<Point3d[]> Pieces() => curves.SelectMany(c => c.Pieces()).ToList();
     }
 
     public class PointOnCurve3d
     {
-        public PointOnCurve3d(Curve3d curve, Point3d point)
+        internal PointOnCurve3d(Point3d point)
         {
-            Curve = curve;
             Point = point;
         }
 
-        public Curve3d Curve { get; }
         public Point3d Point { get; }
     }
 
@@ -125,96 +94,55 @@ namespace Autodesk.AutoCAD.Geometry
         private Point3d min, max;
         private bool empty = true;
 
-        public BoundBlock3d()
-        {
-        }
-
-        public BoundBlock3d(Point3d min, Point3d max)
-        {
-            Set(min, max);
-        }
-
-        public bool IsBox => true;
-        public Point3d GetMinimumPoint() => min;
-        public Point3d GetMaximumPoint() => max;
-
-        public BoundBlock3d Set(Point3d p1, Point3d p2)
-        {
-            empty = true;
-            return Extend(p1).Extend(p2);
-        }
-
-        public BoundBlock3d Extend(Point3d p)
+        internal void Extend(Point3d p)
         {
             min = empty ? p : new Point3d(Math.Min(min.X, p.X), Math.Min(min.Y, p.Y), Math.Min(min.Z, p.Z));
             max = empty ? p : new Point3d(Math.Max(max.X, p.X), Math.Max(max.Y, p.Y), Math.Max(max.Z, p.Z));
             empty = false;
-            return this;
         }
 
         public bool Contains(Point3d p)
         {
-            double t = Tolerance.Global.EqualPoint;
+            double t = SegmentMath.EqualPoint;
             return !empty && p.X >= min.X - t && p.Y >= min.Y - t && p.Z >= min.Z - t && p.X <= max.X + t && p.Y <= max.Y + t && p.Z <= max.Z + t;
         }
     }
 
-    /// <summary>Intersects two curves as seen along the plane normal. Collinear overlaps are counted apart from the points.</summary>
+    /// <summary>Intersects two curves as seen along the plane normal. A collinear overlap is not an intersection point (touching ends are).</summary>
     public class CurveCurveIntersector3d
     {
         private readonly List<Point3d> points = new List<Point3d>();
-        private int overlaps;
-
-        public CurveCurveIntersector3d()
-        {
-        }
 
         public CurveCurveIntersector3d(Curve3d curve1, Curve3d curve2, Vector3d planeNormal)
         {
-            Set(curve1, curve2, planeNormal);
-        }
-
-        public Curve3d Curve1 { get; private set; }
-        public Curve3d Curve2 { get; private set; }
-        public int NumberOfIntersectionPoints => points.Count;
-        public Point3d GetIntersectionPoint(int index) => points[index];
-        public int OverlapCount() => overlaps;
-
-        public void Set(Curve3d curve1, Curve3d curve2, Vector3d planeNormal)
-        {
-            Curve1 = curve1;
-            Curve2 = curve2;
-            points.Clear();
-            overlaps = 0;
             Matrix3d toPlane = Matrix3d.WorldToPlane(planeNormal), back = toPlane.Inverse();
             foreach (Point3d[] s in curve1.Pieces())
             {
                 foreach (Point3d[] t in curve2.Pieces())
                 {
                     var found = new List<Point3d>();
-                    Point3d a1 = s[0].TransformBy(toPlane), a2 = s[1].TransformBy(toPlane);
-                    int kind = SegmentMath.Intersect(a1, a2, t[0].TransformBy(toPlane), t[1].TransformBy(toPlane), false, false, found);
-                    if (kind == 2)
+                    if (SegmentMath.Intersect(s[0].TransformBy(toPlane), s[1].TransformBy(toPlane), t[0].TransformBy(toPlane), t[1].TransformBy(toPlane), false, false, found) == 2)
                     {
-                        overlaps++;
                         continue;
                     }
-                    foreach (Point3d p in found)
+                    foreach (Point3d w in found.Select(p => p.TransformBy(back)).Where(w => !points.Any(q => q.IsEqualTo(w))))
                     {
-                        Point3d w = p.TransformBy(back);
-                        if (!points.Any(q => q.IsEqualTo(w)))
-                        {
-                            points.Add(w);
-                        }
+                        points.Add(w);
                     }
                 }
             }
         }
+
+        public int NumberOfIntersectionPoints => points.Count;
+        public Point3d GetIntersectionPoint(int index) => points[index];
     }
 
     /// <summary>Segment arithmetic shared by the curves here and by entity intersection.</summary>
     internal static class SegmentMath
     {
+        /// <summary>Distance within which two points are taken as equal (AutoCAD's default point tolerance).</summary>
+        internal const double EqualPoint = 1e-10;
+
         internal static double Cross(Vector3d a, Vector3d b) => a.X * b.Y - a.Y * b.X;
         internal static double Dot2(Vector3d a, Vector3d b) => a.X * b.X + a.Y * b.Y;
 

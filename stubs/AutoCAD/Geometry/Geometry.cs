@@ -1,23 +1,10 @@
-// Stand-in for AutoCAD's .NET API (Autodesk.AutoCAD.Geometry): points, vectors, matrices, tolerances and their collections.
+// Stand-in for AutoCAD's .NET API (Autodesk.AutoCAD.Geometry): points, vectors, matrices and their collections.
 using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 
 namespace Autodesk.AutoCAD.Geometry
 {
-    public struct Tolerance
-    {
-        public Tolerance(double equalVector, double equalPoint)
-        {
-            EqualVector = equalVector;
-            EqualPoint = equalPoint;
-        }
-
-        public double EqualVector { get; }
-        public double EqualPoint { get; }
-        public static Tolerance Global { get; set; } = new Tolerance(1e-12, 1e-10);
-    }
-
     public struct Point2d
     {
         public Point2d(double x, double y)
@@ -28,16 +15,6 @@ namespace Autodesk.AutoCAD.Geometry
 
         public double X { get; }
         public double Y { get; }
-        public static Point2d Origin => new Point2d(0, 0);
-        public double DistanceTo(Point2d p) => Math.Sqrt((p.X - X) * (p.X - X) + (p.Y - Y) * (p.Y - Y));
-        public Vector2d GetVectorTo(Point2d p) => p - this;
-        public Vector2d GetAsVector() => new Vector2d(X, Y);
-        public bool IsEqualTo(Point2d p) => IsEqualTo(p, Tolerance.Global);
-        public bool IsEqualTo(Point2d p, Tolerance tol) => DistanceTo(p) <= tol.EqualPoint;
-        public Point3d Convert3d() => new Point3d(X, Y, 0);
-        public static Point2d operator +(Point2d p, Vector2d v) => new Point2d(p.X + v.X, p.Y + v.Y);
-        public static Point2d operator -(Point2d p, Vector2d v) => new Point2d(p.X - v.X, p.Y - v.Y);
-        public static Vector2d operator -(Point2d a, Point2d b) => new Vector2d(a.X - b.X, a.Y - b.Y);
         public static bool operator ==(Point2d a, Point2d b) => a.X == b.X && a.Y == b.Y;
         public static bool operator !=(Point2d a, Point2d b) => !(a == b);
         public override bool Equals(object obj) => obj is Point2d p && p == this;
@@ -55,9 +32,6 @@ namespace Autodesk.AutoCAD.Geometry
 
         public double X { get; }
         public double Y { get; }
-        public static Vector2d XAxis => new Vector2d(1, 0);
-        public static Vector2d YAxis => new Vector2d(0, 1);
-        public double Length => Math.Sqrt(X * X + Y * Y);
 
         /// <summary>Angle from the X axis, 0..2π.</summary>
         public double Angle
@@ -68,20 +42,6 @@ namespace Autodesk.AutoCAD.Geometry
                 return a < 0 ? a + 2 * Math.PI : a;
             }
         }
-
-        public Vector2d GetNormal() => this / Length;
-        public double DotProduct(Vector2d v) => X * v.X + Y * v.Y;
-        public static Vector2d operator +(Vector2d a, Vector2d b) => new Vector2d(a.X + b.X, a.Y + b.Y);
-        public static Vector2d operator -(Vector2d a, Vector2d b) => new Vector2d(a.X - b.X, a.Y - b.Y);
-        public static Vector2d operator -(Vector2d a) => new Vector2d(-a.X, -a.Y);
-        public static Vector2d operator *(Vector2d a, double s) => new Vector2d(a.X * s, a.Y * s);
-        public static Vector2d operator *(double s, Vector2d a) => a * s;
-        public static Vector2d operator /(Vector2d a, double s) => new Vector2d(a.X / s, a.Y / s);
-        public static bool operator ==(Vector2d a, Vector2d b) => a.X == b.X && a.Y == b.Y;
-        public static bool operator !=(Vector2d a, Vector2d b) => !(a == b);
-        public override bool Equals(object obj) => obj is Vector2d v && v == this;
-        public override int GetHashCode() => X.GetHashCode() ^ (Y.GetHashCode() * 397);
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0},{1})", X, Y);
     }
 
     public struct Point3d
@@ -93,23 +53,13 @@ namespace Autodesk.AutoCAD.Geometry
             Z = z;
         }
 
-        public Point3d(double[] xyz) : this(xyz[0], xyz[1], xyz.Length > 2 ? xyz[2] : 0)
-        {
-        }
-
         public double X { get; }
         public double Y { get; }
         public double Z { get; }
         public static Point3d Origin => new Point3d(0, 0, 0);
         public double DistanceTo(Point3d p) => (p - this).Length;
-        public Vector3d GetVectorTo(Point3d p) => p - this;
+        public bool IsEqualTo(Point3d p) => DistanceTo(p) <= SegmentMath.EqualPoint;
         public Vector3d GetAsVector() => new Vector3d(X, Y, Z);
-        public Point2d Convert2d() => new Point2d(X, Y);
-        public Point3d Add(Vector3d v) => this + v;
-        public Point3d Subtract(Vector3d v) => this - v;
-        public bool IsEqualTo(Point3d p) => IsEqualTo(p, Tolerance.Global);
-        public bool IsEqualTo(Point3d p, Tolerance tol) => DistanceTo(p) <= tol.EqualPoint;
-        public double[] ToArray() => new[] { X, Y, Z };
 
         public Point3d TransformBy(Matrix3d m)
         {
@@ -121,7 +71,6 @@ namespace Autodesk.AutoCAD.Geometry
         public static Point3d operator +(Point3d p, Vector3d v) => new Point3d(p.X + v.X, p.Y + v.Y, p.Z + v.Z);
         public static Point3d operator -(Point3d p, Vector3d v) => new Point3d(p.X - v.X, p.Y - v.Y, p.Z - v.Z);
         public static Vector3d operator -(Point3d a, Point3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static Point3d operator *(Matrix3d m, Point3d p) => p.TransformBy(m);
         public static bool operator ==(Point3d a, Point3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(Point3d a, Point3d b) => !(a == b);
         public override bool Equals(object obj) => obj is Point3d p && p == this;
@@ -145,22 +94,9 @@ namespace Autodesk.AutoCAD.Geometry
         public static Vector3d YAxis => new Vector3d(0, 1, 0);
         public static Vector3d ZAxis => new Vector3d(0, 0, 1);
         public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
-        public bool IsZeroLength() => Length <= Tolerance.Global.EqualVector;
         public Vector3d GetNormal() => this / Length;
         public double DotProduct(Vector3d v) => X * v.X + Y * v.Y + Z * v.Z;
         public Vector3d CrossProduct(Vector3d v) => new Vector3d(Y * v.Z - Z * v.Y, Z * v.X - X * v.Z, X * v.Y - Y * v.X);
-        public Vector2d Convert2d() => new Vector2d(X, Y);
-        public Vector3d Negate() => -this;
-
-        /// <summary>Angle between the two vectors, 0..π.</summary>
-        public double GetAngleTo(Vector3d v) => Math.Atan2(CrossProduct(v).Length, DotProduct(v));
-
-        /// <summary>Angle measured counterclockwise about the reference normal, 0..2π.</summary>
-        public double GetAngleTo(Vector3d v, Vector3d normal)
-        {
-            double a = GetAngleTo(v);
-            return CrossProduct(v).DotProduct(normal) < 0 ? 2 * Math.PI - a : a;
-        }
 
         public Vector3d TransformBy(Matrix3d m)
         {
@@ -173,9 +109,7 @@ namespace Autodesk.AutoCAD.Geometry
         public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static Vector3d operator -(Vector3d a) => new Vector3d(-a.X, -a.Y, -a.Z);
         public static Vector3d operator *(Vector3d a, double s) => new Vector3d(a.X * s, a.Y * s, a.Z * s);
-        public static Vector3d operator *(double s, Vector3d a) => a * s;
         public static Vector3d operator /(Vector3d a, double s) => new Vector3d(a.X / s, a.Y / s, a.Z / s);
-        public static Vector3d operator *(Matrix3d m, Vector3d v) => v.TransformBy(m);
         public static bool operator ==(Vector3d a, Vector3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(Vector3d a, Vector3d b) => !(a == b);
         public override bool Equals(object obj) => obj is Vector3d v && v == this;
@@ -195,8 +129,6 @@ namespace Autodesk.AutoCAD.Geometry
 
         public double this[int row, int col] => m == null ? (row == col ? 1 : 0) : m[row * 4 + col];
         public static Matrix3d Identity => new Matrix3d(new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 });
-        public Vector3d Translation => new Vector3d(this[0, 3], this[1, 3], this[2, 3]);
-        public Point3d Origin => new Point3d(this[0, 3], this[1, 3], this[2, 3]);
 
         public static Matrix3d Displacement(Vector3d v)
         {
@@ -223,38 +155,13 @@ namespace Autodesk.AutoCAD.Geometry
             return Displacement(center.GetAsVector()) * r * Displacement(-center.GetAsVector());
         }
 
-        /// <summary>Reflection in the plane through the point with the given normal.</summary>
-        public static Matrix3d Mirroring(Point3d point, Vector3d normal)
-        {
-            Vector3d n = normal.GetNormal();
-            var r = new Matrix3d(new double[]
-            {
-                1 - 2 * n.X * n.X, -2 * n.X * n.Y, -2 * n.X * n.Z, 0,
-                -2 * n.X * n.Y, 1 - 2 * n.Y * n.Y, -2 * n.Y * n.Z, 0,
-                -2 * n.X * n.Z, -2 * n.Y * n.Z, 1 - 2 * n.Z * n.Z, 0,
-                0, 0, 0, 1
-            });
-            return Displacement(point.GetAsVector()) * r * Displacement(-point.GetAsVector());
-        }
-
-        /// <summary>Maps the coordinate system (from origin and axes) onto the one given by (to origin and axes).</summary>
-        public static Matrix3d AlignCoordinateSystem(Point3d fromOrigin, Vector3d fromX, Vector3d fromY, Vector3d fromZ,
-            Point3d toOrigin, Vector3d toX, Vector3d toY, Vector3d toZ)
-        {
-            return CoordinateSystem(toOrigin, toX, toY, toZ) * CoordinateSystem(fromOrigin, fromX, fromY, fromZ).Inverse();
-        }
-
-        private static Matrix3d CoordinateSystem(Point3d o, Vector3d x, Vector3d y, Vector3d z)
-        {
-            return new Matrix3d(new double[] { x.X, y.X, z.X, o.X, x.Y, y.Y, z.Y, o.Y, x.Z, y.Z, z.Z, o.Z, 0, 0, 0, 1 });
-        }
-
         /// <summary>From the plane's own coordinates (XY in the plane with that normal) to world.</summary>
         public static Matrix3d PlaneToWorld(Vector3d normal)
         {
             Vector3d z = normal.GetNormal();
             Vector3d x = Math.Abs(z.X) < 1.0 / 64 && Math.Abs(z.Y) < 1.0 / 64 ? Vector3d.YAxis.CrossProduct(z).GetNormal() : Vector3d.ZAxis.CrossProduct(z).GetNormal();
-            return CoordinateSystem(Point3d.Origin, x, z.CrossProduct(x), z);
+            Vector3d y = z.CrossProduct(x);
+            return new Matrix3d(new double[] { x.X, y.X, z.X, 0, x.Y, y.Y, z.Y, 0, x.Z, y.Z, z.Z, 0, 0, 0, 0, 1 });
         }
 
         public static Matrix3d WorldToPlane(Vector3d normal) => PlaneToWorld(normal).Inverse();
@@ -280,9 +187,6 @@ namespace Autodesk.AutoCAD.Geometry
             return new Matrix3d(r);
         }
 
-        public Matrix3d PreMultiplyBy(Matrix3d left) => left * this;
-        public Matrix3d PostMultiplyBy(Matrix3d right) => this * right;
-
         /// <summary>Inverse of the affine transform.</summary>
         public Matrix3d Inverse()
         {
@@ -296,21 +200,11 @@ namespace Autodesk.AutoCAD.Geometry
                 0, 0, 0, 1
             };
             var inv = new Matrix3d(r);
-            Vector3d t = -Translation.TransformBy(inv);
+            Vector3d t = -new Vector3d(this[0, 3], this[1, 3], this[2, 3]).TransformBy(inv);
             r[3] = t.X;
             r[7] = t.Y;
             r[11] = t.Z;
             return new Matrix3d(r);
-        }
-
-        public override string ToString()
-        {
-            var sb = new System.Text.StringBuilder("(");
-            for (int i = 0; i < 4; i++)
-            {
-                sb.Append(i > 0 ? ",(" : "(").Append(string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}", this[i, 0], this[i, 1], this[i, 2], this[i, 3])).Append(")");
-            }
-            return sb.Append(")").ToString();
         }
     }
 
@@ -330,44 +224,17 @@ namespace Autodesk.AutoCAD.Geometry
         public double X { get; }
         public double Y { get; }
         public double Z { get; }
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0},{1},{2})", X, Y, Z);
     }
 
     public class Point3dCollection : Collection<Point3d>
     {
-        public Point3dCollection()
-        {
-        }
-
-        public Point3dCollection(Point3d[] points)
-        {
-            foreach (Point3d p in points)
-            {
-                Add(p);
-            }
-        }
     }
 
     public class Point2dCollection : Collection<Point2d>
     {
-        public Point2dCollection()
-        {
-        }
-
-        public Point2dCollection(Point2d[] points)
-        {
-            foreach (Point2d p in points)
-            {
-                Add(p);
-            }
-        }
     }
 
     public class IntegerCollection : Collection<int>
-    {
-    }
-
-    public class DoubleCollection : Collection<double>
     {
     }
 }

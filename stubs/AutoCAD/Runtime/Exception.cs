@@ -4,36 +4,17 @@ namespace Autodesk.AutoCAD.Runtime
     public enum ErrorStatus
     {
         OK = 0,
-        NotImplementedYet,
-        NotApplicable,
-        InvalidInput,
-        InvalidKey,
         KeyNotFound,
-        DuplicateKey,
         DuplicateRecordName,
         NullObjectId,
         WasErased,
-        WrongDatabase,
-        WrongObjectType,
         InvalidExtents,
         FileNotFound,
-        FilerError,
-        BadDxfSequence,
-        InvalidDxfCode,
-        NotInDatabase,
-        AlreadyInDb,
-        CannotBeErasedByCaller,
-        OutOfRange,
-        InvalidIndex,
-        UserBreak
+        AlreadyInDb
     }
 
     public class Exception : System.Exception
     {
-        public Exception()
-        {
-        }
-
         public Exception(ErrorStatus errorStatus) : base("e" + errorStatus)
         {
             ErrorStatus = errorStatus;
