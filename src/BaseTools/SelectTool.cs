@@ -100,7 +100,7 @@ namespace BaseTools
             Peo.SetRejectMessage(optionsMessage);
             Peo.AddAllowedClass(tp, bo);
             //PromptEntityResult-实体选择结果
-            PromptEntityResult Per = ed.GetEntity(word);//得到实体选择提示
+            PromptEntityResult Per = ed.GetEntity(Peo);//得到实体选择提示
             if (Per.Status == PromptStatus.OK)
             {
                 using (Transaction Tra = db.TransactionManager.StartTransaction())

@@ -125,11 +125,11 @@ namespace EvdaRen.CommonFunc
                 if (p1.X < pt.X && p2.X < pt.X) continue;//在当前点的左边
 
                 Vector3d p1p2 = p2 - p1;
-                // n is the parameter along the edge at the point's X. Only values in 0..1 lie on
-                // the segment.
+                // n is the parameter along the edge at the point's X. An edge counts when exactly
+                // one of its ends lies at or left of the point, so a vertex on the ray is counted once.
                 double n = (pt.X - p1.X) / p1p2.X;
                 double predict_y = n * p1p2.Y + p1.Y; //预测射线与线段的交点
-                if (predict_y < pt.Y && n >= 0 && n <= 1)
+                if (predict_y < pt.Y && (p1.X <= pt.X) != (p2.X <= pt.X))
                     result = !result;
             }
             return result ? PointOnRegionType.Inside : PointOnRegionType.Outside;
