@@ -103,6 +103,10 @@ namespace EvdaRen.Tests
             // last, implied and lines through a point
             ObjectId line = doc.Database.ToModelSpace(new Line(new Point3d(-1000, 0, 0), new Point3d(-1000, 5000, 0)));
             Assert.Equal(line, SelectTool.SSGetLast().ObjectId);
+            // a pick of another type than the allowed one is rejected and asked again
+            CommandLine.Input("11000,5000\n-1000,2500\n");
+            said = Said(() => Assert.Equal(line, SelectTool.Entsel("选择直线", "只能选择直线", "", typeof(Line), true).ObjectId));
+            Assert.Contains("只能选择直线", said);
             doc.Editor.SetImpliedSelection(new[] { line });
             Assert.Equal(line, SelectTool.SSGetImplied().Single().ObjectId);
             Assert.Equal(line, SelectTool.PointGetLines(new Point3d(-1000, 2500, 0)).Single().ObjectId);
