@@ -61,12 +61,17 @@ namespace Acad
             ed.SetCurrentView(view);
         }
 
-        /// <summary>One line for each selected entity: handle, type, layer (and whether it is off), main values, xdata and groups.</summary>
+        /// <summary>One line for each entity of the pickfirst set (which it then clears) or, when there is none, of a selection:
+        /// handle, type, layer (and whether it is off), main values, xdata and groups.</summary>
         [CommandMethod("LIST")]
         public static void List()
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
-            PromptSelectionResult r = doc.Editor.GetSelection();
+            PromptSelectionResult r = doc.Editor.SelectImplied();
+            if (r.Status == PromptStatus.OK)
+                doc.Editor.SetImpliedSelection(new ObjectId[0]);
+            else
+                r = doc.Editor.GetSelection();
             if (r.Status != PromptStatus.OK)
                 return;
             using (Transaction tr = doc.Database.TransactionManager.StartTransaction())

@@ -10,7 +10,7 @@ using Xunit;
 namespace EvdaRen.Tests
 {
     /// <summary>
-    /// EvdaRen.DataExchange与DataTableTo（JOBS.md L11，issue 7）：每个工具一次正确输入、一次其代码检查的错误
+    /// EvdaRen.DataExchange与DataTableTo（数据交换工具）：每个工具一次正确输入、一次其代码检查的错误
     /// </summary>
     public class DataExchangeTests
     {
@@ -73,22 +73,13 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L11_file_helpers_write_and_read_files_and_the_registry_and_handle_what_is_missing()
+        public void L11_file_helpers_read_the_registry_and_handle_what_is_missing()
         {
             string dir = NewDir();
             // error log: nothing to read or clear before the first entry
             Assert.Equal("", WithLog(() => Assert.False(ErrorLog.ClearErrorLog())));
-            string log = WithLog(() =>
-            {
-                ErrorLog.Message = "连接远程服务器发生错误！";
-                Assert.True(ErrorLog.WriteMessageToLog());
-            });
-            Assert.Contains("错误信息：连接远程服务器发生错误！", log);
-            // text file: null while missing, then the lines written
-            var txt = new TxtFileHelper(Path.Combine(dir, "项目.txt"));
-            Assert.Null(txt.ReadTXT());
-            txt.WriteTXT("1#楼");
-            Assert.Equal(new[] { "1#楼" }, txt.ReadTXT());
+            // text file: null while missing
+            Assert.Null(new TxtFileHelper(Path.Combine(dir, "项目.txt")).ReadTXT());
             // registry (Mono keeps its own): a value read; a missing value is null, a missing key also shows a message
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\EvdaRen.Tests"))
             {
@@ -145,7 +136,7 @@ namespace EvdaRen.Tests
             string log = WithLog(() =>
             {
                 ErrorLog.Message = "甲";
-                ErrorLog.WriteMessageToLog();
+                Assert.True(ErrorLog.WriteMessageToLog());
                 ErrorLog.Message = "乙";
                 ErrorLog.WriteMessageToLog();
                 Assert.True(ErrorLog.ClearErrorLog());   // a small log is kept

@@ -11,7 +11,7 @@ using Xunit;
 namespace EvdaRen.Tests
 {
     /// <summary>
-    /// BaseTools的公共工具（JOBS.md L1–L5），像插件代码那样调用，提示由命令行回答
+    /// BaseTools的公共工具（选择、输入输出、绘图、图层、扩展数据），像插件代码那样调用，提示由命令行回答
     /// </summary>
     public class LibraryTests
     {

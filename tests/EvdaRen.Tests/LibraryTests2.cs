@@ -13,7 +13,7 @@ using static EvdaRen.Tests.LibraryTests;
 namespace EvdaRen.Tests
 {
     /// <summary>
-    /// BaseTools的公共工具（JOBS.md L6–L10）
+    /// BaseTools的公共工具（交互绘图、几何、块与外部参照、高亮、命令）
     /// </summary>
     public class LibraryTests2
     {

@@ -72,12 +72,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
     public sealed class DocumentCollectionEventArgs : EventArgs
     {
-        internal DocumentCollectionEventArgs(Document document)
-        {
-            Document = document;
-        }
-
-        public Document Document { get; }
     }
 
     public sealed class DocumentCollection
@@ -119,7 +113,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             Document doc = new Document(db, name);
             documents.Add(doc);
             MdiActiveDocument = doc;
-            DocumentCreated?.Invoke(this, new DocumentCollectionEventArgs(doc));
+            DocumentCreated?.Invoke(this, new DocumentCollectionEventArgs());
             return doc;
         }
     }

@@ -25,9 +25,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
         /// False (the default): no more answers is the end of input, and the prompt is cancelled.</summary>
         public static bool WaitForInput { get; set; }
 
-        /// <summary>True while a command runs or a prompt waits.</summary>
-        public static bool Busy => busy > 0;
-
         /// <summary>Everything written to the command line so far (prompts, answers, messages).</summary>
         public static string Text
         {

@@ -96,12 +96,9 @@ namespace Autodesk.AutoCAD.Colors
 
     public struct Transparency
     {
+        /// <summary>The stand-in draws nothing, so the alpha (255 opaque, 0 fully transparent) is not kept.</summary>
         public Transparency(byte alpha)
         {
-            Alpha = alpha;
         }
-
-        /// <summary>255 is opaque, 0 fully transparent.</summary>
-        public byte Alpha { get; }
     }
 }

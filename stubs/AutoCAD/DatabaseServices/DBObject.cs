@@ -23,7 +23,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public abstract class DBObject : IDisposable
     {
         internal Database Db;
-        internal DBObject Owner;
         internal long HandleValue;
 
         /// <summary>Xdata by application, in the order the applications were first set.</summary>
@@ -33,9 +32,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId Id => ObjectId;
         public Handle Handle => new Handle(HandleValue);
         public Database Database => Db;
-        public ObjectId OwnerId => Owner == null ? ObjectId.Null : Owner.ObjectId;
         public bool IsErased { get; private set; }
-        public bool IsWriteEnabled { get; internal set; }
 
         /// <summary>There is no native object behind a stand-in object.</summary>
         public IntPtr UnmanagedObject => IntPtr.Zero;
@@ -61,8 +58,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
-        public void UpgradeOpen() => IsWriteEnabled = true;
-        public void DowngradeOpen() => IsWriteEnabled = false;
+        /// <summary>Objects are always open for write here; nothing to change.</summary>
+        public void UpgradeOpen()
+        {
+        }
+
+        public void DowngradeOpen()
+        {
+        }
 
         /// <summary>A database-resident object lives on in its database; disposing the wrapper frees nothing.</summary>
         public void Dispose()
@@ -156,7 +159,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             var c = (DBObject)MemberwiseClone();
             c.Db = null;
-            c.Owner = null;
             c.HandleValue = 0;
             c.IsErased = false;
             c.xdata = xdata?.Select(g => new KeyValuePair<string, List<TypedValue>>(g.Key, g.Value.ToList())).ToList();

@@ -28,10 +28,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Database(bool buildDefaultDrawing, bool noDocument)
         {
-            Blocks = Register(new BlockTable(), null);
-            Layers = Register(new LayerTable(), null);
-            RegApps = Register(new RegAppTable(), null);
-            namedObjects = Register(new DBDictionary(), null);
+            Blocks = Register(new BlockTable());
+            Layers = Register(new LayerTable());
+            RegApps = Register(new RegAppTable());
+            namedObjects = Register(new DBDictionary());
             groups = new DBDictionary();
             namedObjects.SetAt("ACAD_GROUP", groups);
             Blocks.Add(new BlockTableRecord { Name = BlockTableRecord.ModelSpace });
@@ -75,19 +75,18 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return new Point3d(f(p => p.X), f(p => p.Y), f(p => p.Z));
         }
 
-        /// <summary>Puts an object into this database, owned by owner, with a new handle (and its sub-objects with it).</summary>
-        internal T Register<T>(T obj, DBObject owner) where T : DBObject
+        /// <summary>Puts an object into this database with a new handle (and its sub-objects with it).</summary>
+        internal T Register<T>(T obj) where T : DBObject
         {
             if (obj.Db != null)
             {
                 throw new Runtime.Exception(Runtime.ErrorStatus.AlreadyInDb);
             }
             obj.Db = this;
-            obj.Owner = owner;
             obj.HandleValue = nextHandle++;
             foreach (DBObject sub in obj.SubObjects().Where(o => o.Db == null))
             {
-                Register(sub, obj);
+                Register(sub);
             }
             return obj;
         }
@@ -150,7 +149,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId Insert(string blockName, Database dataBase, bool preserveSourceDatabase)
         {
             BlockTableRecord btr = DefineBlock(blockName, dataBase.ModelSpace.Origin);
-            CopyEntities(dataBase.ModelSpace, btr, null, "");
+            CopyEntities(dataBase.ModelSpace, btr, "");
             return btr.ObjectId;
         }
 
@@ -162,11 +161,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 if (src.Obj is BlockTableRecord b)
                 {
-                    mapping?.Add(new IdPair(src, dest.ImportBlock(b, cloning, mapping, "").ObjectId));
+                    dest.ImportBlock(b, cloning, "");
                 }
                 else if (src.Obj is Entity e && id.Obj is BlockTableRecord target)
                 {
-                    dest.CopyEntity(e, target, mapping, "");
+                    dest.CopyEntity(e, target, "");
                 }
             }
         }
@@ -182,9 +181,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             side.ReadDwgFile(fileName, FileShare.Read, true, null);
             BlockTableRecord btr = DefineBlock(blockName, Point3d.Origin);
             btr.IsFromExternalReference = true;
-            btr.IsFromOverlayReference = overlay;
-            btr.PathName = fileName;
-            CopyEntities(side.ModelSpace, btr, null, blockName + "|");
+            CopyEntities(side.ModelSpace, btr, blockName + "|");
             return btr.ObjectId;
         }
 
@@ -221,7 +218,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         /// <summary>The block of that name here, copied from another database when missing (or when replacing).</summary>
-        private BlockTableRecord ImportBlock(BlockTableRecord src, DuplicateRecordCloning cloning, IdMapping mapping, string prefix)
+        private BlockTableRecord ImportBlock(BlockTableRecord src, DuplicateRecordCloning cloning, string prefix)
         {
             if (src.Db == this)
             {
@@ -234,29 +231,28 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 return existing;
             }
             BlockTableRecord btr = DefineBlock(name, src.Origin);
-            CopyEntities(src, btr, mapping, prefix);
+            CopyEntities(src, btr, prefix);
             return btr;
         }
 
-        private void CopyEntities(BlockTableRecord from, BlockTableRecord to, IdMapping mapping, string prefix)
+        private void CopyEntities(BlockTableRecord from, BlockTableRecord to, string prefix)
         {
             foreach (Entity e in from.Entities.Where(x => !x.IsErased).ToList())
             {
-                CopyEntity(e, to, mapping, prefix);
+                CopyEntity(e, to, prefix);
             }
         }
 
         /// <summary>Copies an entity of another database into a block here, bringing its layer and block along by name.</summary>
-        private void CopyEntity(Entity e, BlockTableRecord to, IdMapping mapping, string prefix)
+        private void CopyEntity(Entity e, BlockTableRecord to, string prefix)
         {
             var c = (Entity)e.Copy();
             c.Layer = ImportLayer(e, prefix);
             if (e is BlockReference br && br.BlockTableRecord.Obj is BlockTableRecord b)
             {
-                ((BlockReference)c).BlockTableRecord = ImportBlock(b, DuplicateRecordCloning.Ignore, mapping, prefix).ObjectId;
+                ((BlockReference)c).BlockTableRecord = ImportBlock(b, DuplicateRecordCloning.Ignore, prefix).ObjectId;
             }
             to.AppendEntity(c);
-            mapping?.Add(new IdPair(e.ObjectId, c.ObjectId));
             foreach (AttributeReference a in (e as BlockReference)?.AttributeCollection.Items.Where(x => !x.IsErased) ?? Enumerable.Empty<AttributeReference>())
             {
                 var ac = (AttributeReference)a.Copy();
@@ -328,7 +324,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 throw new Runtime.Exception(Runtime.ErrorStatus.WasErased);
             }
-            id.Obj.IsWriteEnabled = mode == OpenMode.ForWrite;
             return id.Obj;
         }
 

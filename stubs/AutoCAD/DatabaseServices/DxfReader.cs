@@ -77,8 +77,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     }
                     block.Origin = r.P(10);
                     block.IsFromExternalReference = (r.I(70) & 4) != 0;
-                    block.IsFromOverlayReference = (r.I(70) & 8) != 0;
-                    block.PathName = r.S(1);
                 }
                 else if (r.Type == "ENDBLK" || r.Type == "ENDSEC")
                 {
@@ -193,7 +191,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 case "ATTRIB":
                 case "ATTDEF":
                     DBText t = r.Type == "TEXT" ? new DBText() : r.Type == "ATTRIB" ? new AttributeReference { Tag = r.S(2), Invisible = (r.I(70) & 1) != 0 }
-                        : (DBText)new AttributeDefinition { Tag = r.S(2), Prompt = r.S(3), Invisible = (r.I(70) & 1) != 0, Constant = (r.I(70) & 2) != 0 };
+                        : (DBText)new AttributeDefinition { Tag = r.S(2), Invisible = (r.I(70) & 1) != 0, Constant = (r.I(70) & 2) != 0 };
                     t.Position = r.P(10);
                     t.AlignmentPoint = r.Has(11) ? r.P(11) : t.Position;
                     t.Height = r.D(40, 2.5);

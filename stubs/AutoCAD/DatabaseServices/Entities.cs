@@ -29,7 +29,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             vertices.Add(vertex);
             if (Db != null)
             {
-                Db.Register(vertex, this);
+                Db.Register(vertex);
             }
             return vertex.ObjectId;
         }
@@ -271,7 +271,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public bool Closed { get; set; }
-        public double Length => Segments().Sum(s => s[0].DistanceTo(s[1]));
         internal override string ClassName => "AcDb3dPolyline";
         internal override string DxfName => "POLYLINE";
         internal override bool OutlineClosed => Closed;
@@ -395,7 +394,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class AttributeDefinition : DBText
     {
         public string Tag { get; set; } = "";
-        public string Prompt { get; set; } = "";
         public bool Constant { get; set; }
         public bool Invisible { get; set; }
         internal override string ClassName => "AcDbAttributeDefinition";
@@ -488,7 +486,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             Items.Add(attributeToAdd);
             if (owner.Db != null)
             {
-                owner.Db.Register(attributeToAdd, owner);
+                owner.Db.Register(attributeToAdd);
             }
             return attributeToAdd.ObjectId;
         }
@@ -574,7 +572,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         private List<Point3d> vertices = new List<Point3d>();
 
-        public int NumVertices => vertices.Count;
         public double Dimasz { get; set; } = 2.5;
         public double Dimgap { get; set; } = 0.625;
         public bool HasArrowHead { get; set; } = true;
@@ -607,14 +604,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         private List<List<Point3d>> loops = new List<List<Point3d>>();
 
         public string PatternName { get; private set; } = "";
-        public HatchPatternType PatternType { get; private set; }
         public bool Associative { get; set; }
         public int NumberOfLoops => loops.Count;
         internal override bool OutlineClosed => true;
 
         public void SetHatchPattern(HatchPatternType patType, string patName)
         {
-            PatternType = patType;
             PatternName = patName;
         }
 

@@ -36,7 +36,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 throw new Runtime.Exception(Runtime.ErrorStatus.DuplicateRecordName, value.Name);
             }
-            Db.Register(value, this);
+            Db.Register(value);
             Records.Add(value);
             return value.ObjectId;
         }
@@ -89,9 +89,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal readonly List<Entity> Entities = new List<Entity>();
 
         public Point3d Origin { get; set; }
-        public string PathName { get; set; } = "";
         public bool IsFromExternalReference { get; set; }
-        public bool IsFromOverlayReference { get; set; }
         public bool IsLayout => Name.Equals(ModelSpace, StringComparison.OrdinalIgnoreCase) || Name.StartsWith(PaperSpace, StringComparison.OrdinalIgnoreCase);
         public bool IsAnonymous => Name.StartsWith("*") && !IsLayout;
 
@@ -101,7 +99,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             {
                 entity.Layer = (Db.Clayer.Obj as LayerTableRecord)?.Name ?? "0";
             }
-            Db.Register(entity, this);
+            Db.Register(entity);
             Entities.Add(entity);
             return entity.ObjectId;
         }
@@ -159,7 +157,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
             if (newValue.Db == null)
             {
-                Db.Register(newValue, this);
+                Db.Register(newValue);
             }
             entries.Add(new KeyValuePair<string, DBObject>(searchKey, newValue));
             return newValue.ObjectId;
@@ -190,7 +188,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public static class SymbolUtilityServices
     {
         public static ObjectId GetBlockModelSpaceId(Database db) => db.ModelSpace.ObjectId;
-        public static ObjectId GetBlockPaperSpaceId(Database db) => db.Blocks[BlockTableRecord.PaperSpace];
     }
 
     public static class HostApplicationServices

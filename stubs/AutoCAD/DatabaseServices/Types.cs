@@ -25,32 +25,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public enum LineWeight
     {
         ByLineWeightDefault = -3,
-        ByBlock = -2,
-        ByLayer = -1,
-        LineWeight000 = 0,
-        LineWeight005 = 5,
-        LineWeight009 = 9,
-        LineWeight013 = 13,
-        LineWeight015 = 15,
-        LineWeight018 = 18,
-        LineWeight020 = 20,
-        LineWeight025 = 25,
-        LineWeight030 = 30,
-        LineWeight035 = 35,
-        LineWeight040 = 40,
-        LineWeight050 = 50,
-        LineWeight053 = 53,
-        LineWeight060 = 60,
-        LineWeight070 = 70,
-        LineWeight080 = 80,
-        LineWeight090 = 90,
-        LineWeight100 = 100,
-        LineWeight106 = 106,
-        LineWeight120 = 120,
-        LineWeight140 = 140,
-        LineWeight158 = 158,
-        LineWeight200 = 200,
-        LineWeight211 = 211
+        LineWeight050 = 50
     }
 
     public enum TextHorizontalMode
@@ -66,7 +41,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public enum TextVerticalMode
     {
         TextBase = 0,
-        TextBottom = 1,
         TextVerticalMid = 2,
         TextTop = 3
     }
@@ -74,43 +48,25 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public enum AttachmentPoint
     {
         TopLeft = 1,
-        TopCenter = 2,
-        TopRight = 3,
-        MiddleLeft = 4,
-        MiddleCenter = 5,
-        MiddleRight = 6,
         BottomLeft = 7,
-        BottomCenter = 8,
         BottomRight = 9
     }
 
     public enum HatchPatternType
     {
-        UserDefined = 0,
-        PreDefined = 1,
-        CustomDefined = 2
+        PreDefined = 1
     }
 
     [Flags]
     public enum HatchLoopTypes
     {
         Default = 0,
-        External = 1,
-        Polyline = 2,
-        Derived = 4,
-        Textbox = 8,
-        Outermost = 16,
-        NotClosed = 32,
-        SelfIntersecting = 64,
-        TextIsland = 128,
-        Duplicate = 256
+        Outermost = 16
     }
 
     public enum Poly3dType
     {
-        SimplePoly = 0,
-        QuadSplinePoly = 1,
-        CubicSplinePoly = 2
+        SimplePoly = 0
     }
 
     public enum DuplicateRecordCloning
@@ -124,10 +80,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         Operator = -4,
         Start = 0,
-        Text = 1,
         BlockName = 2,
         LayerName = 8,
-        XCoordinate = 10,
         Coordinates = 10,
         ExtendedDataAsciiString = 1000,
         ExtendedDataRegAppName = 1001
@@ -183,29 +137,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public class IdPair
+    /// <summary>Source id to clone id in AutoCAD; nothing here reads it, so the cloning calls leave it empty.</summary>
+    public class IdMapping
     {
-        internal IdPair(ObjectId key, ObjectId value)
-        {
-            Key = key;
-            Value = value;
-        }
-
-        public ObjectId Key { get; }
-        public ObjectId Value { get; }
-    }
-
-    /// <summary>Source id to clone id, filled by the cloning calls.</summary>
-    public class IdMapping : IEnumerable<IdPair>, IDisposable
-    {
-        private readonly List<IdPair> pairs = new List<IdPair>();
-        internal void Add(IdPair pair) => pairs.Add(pair);
-        public IEnumerator<IdPair> GetEnumerator() => pairs.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-
-        public void Dispose()
-        {
-        }
     }
 
     public struct TypedValue

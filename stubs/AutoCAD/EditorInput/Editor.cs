@@ -253,7 +253,7 @@ namespace Autodesk.AutoCAD.EditorInput
             Entity e = null;
             string a;
             PromptStatus s = Ask(options, null, x => ParsePoint(x, out p) && (e = Pick(p, false)) != null && Allowed(options, e), out a);
-            return new PromptEntityResult(s, a ?? "", s == PromptStatus.OK ? e.ObjectId : ObjectId.Null, p);
+            return new PromptEntityResult(s, a ?? "", s == PromptStatus.OK ? e.ObjectId : ObjectId.Null);
         }
 
         /// <summary>As GetEntity; on a block reference, the entity of its block picked at that point (or the reference itself).</summary>
@@ -263,7 +263,7 @@ namespace Autodesk.AutoCAD.EditorInput
             Entity e = null;
             string a;
             PromptStatus s = Ask(new PromptEntityOptions(message), null, x => ParsePoint(x, out p) && (e = Pick(p, true)) != null, out a);
-            return new PromptNestedEntityResult(s, a ?? "", s == PromptStatus.OK ? e.ObjectId : ObjectId.Null, p);
+            return new PromptNestedEntityResult(s, a ?? "", s == PromptStatus.OK ? e.ObjectId : ObjectId.Null);
         }
 
         static bool Allowed(PromptEntityOptions o, Entity e)

@@ -1,6 +1,5 @@
 // Stand-in for AutoCAD's .NET API (Autodesk.AutoCAD.EditorInput): prompt options and results, selection filters and sets, jigs.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -215,20 +214,17 @@ namespace Autodesk.AutoCAD.EditorInput
 
     public class PromptEntityResult : PromptResult
     {
-        internal PromptEntityResult(PromptStatus status, string text, ObjectId id, Point3d picked) : base(status, text)
+        internal PromptEntityResult(PromptStatus status, string text, ObjectId id) : base(status, text)
         {
             ObjectId = id;
-            PickedPoint = picked;
         }
 
         public ObjectId ObjectId { get; }
-
-        public Point3d PickedPoint { get; }
     }
 
     public class PromptNestedEntityResult : PromptEntityResult
     {
-        internal PromptNestedEntityResult(PromptStatus status, string text, ObjectId id, Point3d picked) : base(status, text, id, picked)
+        internal PromptNestedEntityResult(PromptStatus status, string text, ObjectId id) : base(status, text, id)
         {
         }
     }
@@ -251,17 +247,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public SelectionSet Value { get; }
     }
 
-    public class SelectedObject
-    {
-        internal SelectedObject(ObjectId id)
-        {
-            ObjectId = id;
-        }
-
-        public ObjectId ObjectId { get; }
-    }
-
-    public class SelectionSet : IEnumerable
+    public class SelectionSet
     {
         readonly ObjectId[] ids;
 
@@ -270,13 +256,7 @@ namespace Autodesk.AutoCAD.EditorInput
             this.ids = ids.ToArray();
         }
 
-        public int Count => ids.Length;
-
-        public SelectedObject this[int index] => new SelectedObject(ids[index]);
-
         public ObjectId[] GetObjectIds() => (ObjectId[])ids.Clone();
-
-        public IEnumerator GetEnumerator() => ids.Select(id => new SelectedObject(id)).GetEnumerator();
     }
 
     /// <summary>
@@ -292,8 +272,6 @@ namespace Autodesk.AutoCAD.EditorInput
         {
             values = value;
         }
-
-        public TypedValue[] GetFilter() => values;
 
         internal bool Matches(Entity e)
         {

@@ -3,7 +3,6 @@ namespace Autodesk.AutoCAD.Runtime
 {
     public enum ErrorStatus
     {
-        OK = 0,
         KeyNotFound,
         DuplicateRecordName,
         NullObjectId,

@@ -9,11 +9,8 @@ namespace Autodesk.AutoCAD.Windows
     [Flags]
     public enum DockSides
     {
-        None = 0,
         Left = 1,
-        Right = 2,
-        Top = 4,
-        Bottom = 8
+        Right = 2
     }
 
     /// <summary>A tool window holding one tab for each control added; closing it only hides it.</summary>
