@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Autodesk.AutoCAD.ApplicationServices;
 using Xunit;
@@ -20,7 +19,7 @@ namespace EvdaRen.Tests
         public static Document Open(string name)
         {
             Document doc = name == null ? Application.DocumentManager.Add("acad.dwt")
-                : Application.DocumentManager.Open(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name));
+                : Application.DocumentManager.Open(Path.Combine(Path.GetDirectoryName(typeof(Cad).Assembly.Location), "data", name));
             if (!loaded)
             {
                 loaded = true;

@@ -19,7 +19,7 @@ namespace EvdaRen.Tests
     {
         static string Data(string name)
         {
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name);
+            return Path.Combine(Path.GetDirectoryName(typeof(Cad).Assembly.Location), "data", name);
         }
 
         [Fact]
