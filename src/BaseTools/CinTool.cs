@@ -278,10 +278,12 @@ namespace BaseTools
         /// </summary>
         public static string Path() //得到文件夹路径
         {
-            FolderBrowserDialog fbd = new FolderBrowserDialog();
-            if (fbd.ShowDialog() == System.Windows.Forms.DialogResult.OK) //注意，此处一定要手动引入System.Window.Form空间，否则你如果使用默认的DialogResult会发现没有OK属性
+            using (FolderBrowserDialog fbd = new FolderBrowserDialog())
             {
-                return fbd.SelectedPath.ToString();
+                if (fbd.ShowDialog() == System.Windows.Forms.DialogResult.OK) //注意，此处一定要手动引入System.Window.Form空间，否则你如果使用默认的DialogResult会发现没有OK属性
+                {
+                    return fbd.SelectedPath.ToString();
+                }
             }
             return "";
         }

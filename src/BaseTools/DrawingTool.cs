@@ -385,17 +385,15 @@ namespace BaseTools
         /// <returns>生成一个多段线实例</returns>
         public static Polyline3d DrawingPolyline3d(Point3dCollection y_Pts, bool isClose)
         {
-            // Stays null if the constructor throws, so callers must check for null before using
-            // the result.
             Polyline3d p3d = null;
             try
             {
                 //点之间的连接方式(Simple)，可以查看API得到其具体的多段线类型
                 p3d = new Polyline3d(Poly3dType.SimplePoly, y_Pts, isClose);
             }
-            catch
+            catch (System.Exception ex)
             {
-                System.Exception ex = new System.Exception("创建三维多段线出错！");
+                throw new System.Exception("创建三维多段线出错！", ex);
             }
             return p3d;
         }
@@ -417,9 +415,9 @@ namespace BaseTools
                 p3d = new Polyline3d(Poly3dType.SimplePoly, y_Pts, isClose);
                 p3d.Layer = layerName;
             }
-            catch
+            catch (System.Exception ex)
             {
-                System.Exception ex = new System.Exception("创建三维多段线出错！");
+                throw new System.Exception("创建三维多段线出错！", ex);
             }
             return p3d;
         }
@@ -479,9 +477,9 @@ namespace BaseTools
                     trans.Commit();
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
-                System.Exception ex = new System.Exception("创建引线标注错误!");
+                throw new System.Exception("创建引线标注错误!", ex);
             }
         }
 
@@ -581,17 +579,17 @@ namespace BaseTools
                 DBDictionary groupDic = (DBDictionary)tr.GetObject(db.GroupDictionaryId, OpenMode.ForWrite);
                 Group g = new Group();
 
-                // Ids are appended before the group is added to the database. With no ids an empty
-                // named group is still created.
-                foreach (ObjectId myId in ids)
-                {
-                    g.Append(myId);
-                }
-
                 groupDic.SetAt(name, g);
                 // Registers the new group with the transaction so that Commit writes it. Without
                 // this step the object would never be added.
                 tr.AddNewlyCreatedDBObject(g, true);
+
+                // Ids can only be appended once the group is in the database. With no ids an
+                // empty named group is still created.
+                foreach (ObjectId myId in ids)
+                {
+                    g.Append(myId);
+                }
 
                 tr.Commit();
             }

@@ -74,14 +74,14 @@ namespace BaseTools
                             // Drops any collected point that coincides with an endpoint of line2,
                             // so endpoint touches are not reported. The check runs over every
                             // point gathered so far, not only the one just added, and uses exact
-                            // Point3d equality. After RemoveAt(k) the loop still advances k, so
-                            // the element that shifted into slot k is not tested.
+                            // Point3d equality. After RemoveAt(k) k steps back, so the element
+                            // that shifted into slot k is tested too.
                             for (int k = 0; k < IntPCol.Count; k++)
                             {
                                 if (IntPCol[k] == line2.StartPoint)
-                                    IntPCol.RemoveAt(k);
+                                    IntPCol.RemoveAt(k--);
                                 else if (IntPCol[k] == line2.EndPoint)
-                                    IntPCol.RemoveAt(k);
+                                    IntPCol.RemoveAt(k--);
                                 else
                                     continue;
 

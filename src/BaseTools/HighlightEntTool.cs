@@ -17,10 +17,14 @@ namespace BaseTools
         public static void HighlightEnt(ObjectId id)
         {
             Entity ent = null;
+            Color oldcolor = null;
             using (Transaction tr = Application.DocumentManager.MdiActiveDocument.Database.TransactionManager.StartTransaction())
             {
                 // Returns silently when the id does not open as an Entity.
                 ent = tr.GetObject(id, OpenMode.ForRead) as Entity;
+                // Captured before the colour loop so the line gets its own colour back afterwards,
+                // a true colour as well as an indexed one.
+                if (ent != null) oldcolor = ent.Color;
                 tr.Commit();
             }
             if (ent == null)
@@ -28,9 +32,6 @@ namespace BaseTools
 
             if (ent is Line)
             {
-                // Captured before the colour loop so the line gets its own colour back afterwards.
-                int oldcolor = ent.ColorIndex;
-
                 ViewTool.ZoomObject(Application.DocumentManager.MdiActiveDocument.Editor, id);
 
                 // Zooms out to a tenth after fitting the object, so the line is shown with its
@@ -60,7 +61,7 @@ namespace BaseTools
 
                 {
                     Line l = tr.GetObject(ent.Id, OpenMode.ForWrite) as Line;
-                    l.ColorIndex = oldcolor;
+                    l.Color = oldcolor;
                     tr.Commit();
                 }
                 Application.UpdateScreen();
@@ -80,7 +81,7 @@ namespace BaseTools
                 {
                     using (Transaction tr = Application.DocumentManager.MdiActiveDocument.Database.TransactionManager.StartTransaction())
                     {
-
+                        blr = tr.GetObject(id, OpenMode.ForWrite) as BlockReference;
                         if (i % 2 == 0)
                         {
                             EntTool.Scale(blr, blr.Position, 0.25);
@@ -101,7 +102,7 @@ namespace BaseTools
             {
                 // Highlight only changes the display, so committing this transaction changes
                 // nothing in the drawing.
-                ent.Highlight();
+                ((Entity)tr.GetObject(id, OpenMode.ForRead)).Highlight();
                 tr.Commit();
             }
 

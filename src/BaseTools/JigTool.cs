@@ -364,9 +364,9 @@ namespace BaseTools
                     switch (resPpt.StringResult)
                     {
                         case "C":
-                            // C is honoured only from three vertices onward (index > 2 means at
-                            // least two vertices have been placed). Otherwise prompting continues.
-                            if (index > 2)  //闭合至少是三角形，需要大于2个点
+                            // C is honoured only from three vertices onward (index > 3 means at
+                            // least three vertices have been placed). Otherwise prompting continues.
+                            if (index > 3)  //闭合至少是三角形，需要大于2个点
                             {
                                 using (Transaction ts = db.TransactionManager.StartTransaction())
                                 {

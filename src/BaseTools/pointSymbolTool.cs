@@ -24,12 +24,13 @@ namespace BaseTools
                 Database curdb = Application.DocumentManager.MdiActiveDocument.Database;
                 // The side database has no default drawing and no document, so it is only filled
                 // by ReadDwgFile.
-                Database blkdb = new Database(false, true);
-                blkdb.ReadDwgFile(dwgFilePath, FileShare.Read, true, null);
-                // The block definition takes the file name without its extension, so "tree.dwg"
-                // becomes block "tree".
-                curdb.Insert(fileName, blkdb, true);
-                blkdb.Dispose();
+                using (Database blkdb = new Database(false, true))
+                {
+                    blkdb.ReadDwgFile(dwgFilePath, FileShare.Read, true, null);
+                    // The block definition takes the file name without its extension, so "tree.dwg"
+                    // becomes block "tree".
+                    curdb.Insert(fileName, blkdb, true);
+                }
                 isImported = true;
             }
             return isImported;

@@ -26,7 +26,7 @@ namespace EvdaRen.Tests
         public void L6_JigTool_draws_lines_rectangles_polylines_circles_and_leaders_from_picked_points()
         {
             Database db = Cad.Open(null).Database;
-            CommandLine.Input("0,0\n10,0\n0,0\n4,3\n0,0\n10,0\n10,10\nC\n5,5\n8,9\n20,10\n20,1.5\n");
+            CommandLine.Input("0,0\n10,0\n0,0\n4,3\n0,0\n10,0\nC\n10,10\nC\n5,5\n8,9\n20,10\n20,1.5\n");
             Line line = JigTool.DrawingLineJig("L6", "起点", "终点");
             Assert.Equal(new[] { new Point3d(0, 0, 0), new Point3d(10, 0, 0) }, new[] { line.StartPoint, line.EndPoint });
             Assert.Equal("L6", line.Layer);
@@ -35,7 +35,7 @@ namespace EvdaRen.Tests
             Assert.Equal(new Point2d(4, 3), corners[2]);
             Assert.Equal(new[] { new Point3d(0, 0, 0), new Point3d(4, 0, 0), new Point3d(4, 3, 0), new Point3d(0, 3, 0), new Point3d(0, 0, 0) },
                 Enumerable.Range(0, 5).Select(rect.GetPoint3dAt));
-            // C closes the outline by repeating the first point
+            // C closes the outline by repeating the first point, and is refused below three vertices
             Polyline pl = JigTool.DrawPolylineJig("L6");
             Assert.Equal(new[] { new Point3d(0, 0, 0), new Point3d(10, 0, 0), new Point3d(10, 10, 0), new Point3d(0, 0, 0) },
                 Enumerable.Range(0, 4).Select(pl.GetPoint3dAt));
