@@ -25,8 +25,8 @@ namespace BaseTools
         /// <returns></returns>
         public static LayerTableRecord GetLayer(string name)
         {
-            //创建实例对象
-            LayerTableRecord layer = new LayerTableRecord();
+            // Stays null until a record is found; a blank record is made only for a missing layer.
+            LayerTableRecord layer = null;
             //获取本地数据库
             using (Transaction tran = HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction())
             {
@@ -66,7 +66,7 @@ namespace BaseTools
                 tran.Commit();
             }
             //返回图层专用实体
-            return layer;
+            return layer ?? new LayerTableRecord();
         }
 
         //得到图层名列表
@@ -285,8 +285,6 @@ namespace BaseTools
             {
                 //打开图层表
                 LayerTable lt = tr.GetObject(db.LayerTableId, OpenMode.ForWrite) as LayerTable;
-                // There is no else branch here, so for an existing layer ObjectId.Null is
-                // returned, unlike the other overloads.
                 if (!lt.Has(layerName))
                 {
                     //打开图层信息
@@ -303,6 +301,10 @@ namespace BaseTools
                     //将新建图层添加到事务
                     tr.AddNewlyCreatedDBObject(ltr, true);
 
+                }
+                else
+                {
+                    addLayerId = lt[layerName];
                 }
                 //提交事务
                 tr.Commit();
@@ -326,12 +328,10 @@ namespace BaseTools
                 if (x.Name.ToLower() == layerName.ToLower()) Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n不能删除当前层");
                 else
                 {
-                    // This placeholder record is replaced by the opened one whenever the name
-                    // exists and is otherwise left unused.
-                    LayerTableRecord ltr_3 = new LayerTableRecord();
+                    LayerTableRecord ltr_3;
                     if (lt.Has(layerName))
                     {
-                        ltr_3 = tr.GetObject(lt[layerName], OpenMode.ForWrite) as LayerTableRecord;
+                        ltr_3 = tr.GetObject(lt[layerName], OpenMode.ForWrite, true) as LayerTableRecord;
                         // An erased record can still be found by Has, so erasure is checked before
                         // purging to avoid a second erase.
                         if (ltr_3.IsErased) Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n此层已经被删除");
@@ -581,8 +581,12 @@ namespace BaseTools
                             LayerTableRecord ltr = (LayerTableRecord)tr.TransactionManager.TopTransaction.GetObject(i, OpenMode.ForWrite);
                             if (ltr.Name == layerName)
                             {
-                                // Erase(true) marks the record erased; unlike RemoveLayer, there
-                                // is no purge check that the layer is unused before erasing.
+                                // As in RemoveLayer, Purge drops the id of a layer that is still
+                                // referenced, so a layer in use is refused; otherwise Erase(true)
+                                // marks the record erased.
+                                ObjectIdCollection idrf = new ObjectIdCollection(new[] { i });
+                                db.Purge(idrf);
+                                if (idrf.Count == 0) return false;
                                 ltr.Erase(true);
                                 break;
                             }
@@ -592,6 +596,9 @@ namespace BaseTools
                 else
                 {
                     LayerTableRecord ltr = (LayerTableRecord)tr.TransactionManager.TopTransaction.GetObject(ltr_1, OpenMode.ForWrite);
+                    ObjectIdCollection idrf = new ObjectIdCollection(new[] { ltr_1 });
+                    db.Purge(idrf);
+                    if (idrf.Count == 0) return false;
                     ltr.Erase(true);
                 }
 
@@ -610,9 +617,16 @@ namespace BaseTools
         public static short GetLayerColor(string layerName)
         {
             // GetLayer never returns null, so for a missing layer this reads the colour of a blank
-            // record.
+            // record. A record of the drawing is closed when GetLayer's transaction ends, so it is
+            // reopened by its id here.
             LayerTableRecord layer1 = GetLayer(layerName);
-            return layer1.Color.ColorIndex;
+            using (Transaction tr = HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction())
+            {
+                if (!layer1.ObjectId.IsNull) layer1 = (LayerTableRecord)tr.GetObject(layer1.ObjectId, OpenMode.ForRead);
+                short colorIndex = layer1.Color.ColorIndex;
+                tr.Commit();
+                return colorIndex;
+            }
         }
         /// <summary>
         /// 得到图层颜色
@@ -622,7 +636,14 @@ namespace BaseTools
         public static Color GetLayerColorc(string layerName)
         {
             LayerTableRecord layer1 = GetLayer(layerName);
-            return layer1.Color;
+            // Reopened by its id, as in GetLayerColor.
+            using (Transaction tr = HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction())
+            {
+                if (!layer1.ObjectId.IsNull) layer1 = (LayerTableRecord)tr.GetObject(layer1.ObjectId, OpenMode.ForRead);
+                Color color = layer1.Color;
+                tr.Commit();
+                return color;
+            }
         }
 
         /// <summary>
@@ -646,6 +667,8 @@ namespace BaseTools
             // The current layer is moved to "0" first because DeleteLayer refuses the current
             // layer, and without this step the old layer would be kept.
             HostApplicationServices.WorkingDatabase.Clayer = GetLayer("0").ObjectId;
+            // DeleteLayer refuses a layer that still holds entities, so the layer is emptied first.
+            if (LayerExist(layerName)) RemoveAllEntsFromLayer(GetLayer(layerName));
             // The result is ignored, so if deletion fails, AddLayer finds the existing name and
             // returns its id with the colour left unchanged.
             DeleteLayer(layerName);
@@ -683,9 +706,7 @@ namespace BaseTools
                                 LayerTableRecord ltr = tr.GetObject(i, OpenMode.ForWrite) as LayerTableRecord;
                                 if (ltr.Name == layerName)
                                 {
-                                    // The colour is built with the ByLayer method but still
-                                    // carries the index.
-                                    ltr.Color = Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByLayer, index);
+                                    ltr.Color = Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByAci, index);
                                     id = ltr.ObjectId;
                                     break;
                                 }
@@ -695,7 +716,7 @@ namespace BaseTools
                         {
                             //得到需要的图层信息
                             LayerTableRecord ltr = tr.GetObject(ltr_1, OpenMode.ForWrite) as LayerTableRecord;
-                            ltr.Color = Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByLayer, index);
+                            ltr.Color = Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByAci, index);
                             id = ltr.ObjectId;
                         }
                     }

@@ -17,9 +17,10 @@ namespace BaseTools
     public class SelectTool
     {
         /// <summary>
-        /// Each member name is sent through ToString() unchanged as the DXF type name in the
-        /// filters below. Renaming or re-casing a member changes what the filter matches. New
-        /// members must be spelled as the type name the filter should test.
+        /// The filters below send each member through DxfName as the DXF type name: its name as
+        /// ToString() spells it, except Curve, which is no DXF type name and stands for the list of
+        /// the curve types. Renaming a member changes what the filter matches. New members must be
+        /// spelled as the type name the filter should test.
         /// </summary>
         public enum FilterType
         {
@@ -35,6 +36,14 @@ namespace BaseTools
 		    POLYLINE,// 多段线
             Point,//点
             HATCH   //填充
+        }
+
+        /// <summary>
+        /// The DXF type name that a filter tests for tp; for Curve, the comma list of the curve types.
+        /// </summary>
+        static string DxfName(FilterType tp)
+        {
+            return tp == FilterType.Curve ? "ARC,CIRCLE,ELLIPSE,LINE,LWPOLYLINE,POLYLINE,SPLINE,RAY,XLINE,LEADER,HELIX" : tp.ToString();
         }
         /// <summary>
         /// 单个选择
@@ -105,7 +114,9 @@ namespace BaseTools
             {
                 using (Transaction Tra = db.TransactionManager.StartTransaction())
                 {
-                    // Opened for write, so the returned entity can be modified by the caller.
+                    // Opened for write, but it stays open only while a transaction that the caller
+                    // started around this call is open; otherwise the caller reopens it by its id to
+                    // modify it.
                     Ent = (Entity)Tra.GetObject(Per.ObjectId, OpenMode.ForWrite, true);
                     Tra.Commit();
                 }
@@ -198,9 +209,9 @@ namespace BaseTools
             Tvs[tps.Length + 1] = new TypedValue((int)DxfCode.Operator, "or>");
             for (int i = 0; i < tps.Length; i++)
             {
-                // DxfCode.Start is the object type name test. Each enum name goes in exactly as
-                // ToString() spells it.
-                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, tps[i].ToString());
+                // DxfCode.Start is the object type name test. Each enum member goes in as DxfName
+                // spells it.
+                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, DxfName(tps[i]));
             }
 
             SelectionFilter SSF = new SelectionFilter(Tvs);
@@ -237,7 +248,7 @@ namespace BaseTools
             Tvs[tps.Length + 1] = new TypedValue((int)DxfCode.Operator, "or>");
             for (int i = 0; i < tps.Length; i++)
             {
-                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, tps[i].ToString());
+                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, DxfName(tps[i]));
             }
             SelectionFilter SSF = new SelectionFilter(Tvs);
             PromptSelectionResult Pmss = ed.GetSelection(Pmso, SSF);
@@ -271,7 +282,8 @@ namespace BaseTools
             List<Entity> selectEntity = new List<Entity>();
             Entity Ent = null;
             // SelectAll takes objects from the whole drawing without prompting the user. It does
-            // not depend on what is visible on screen.
+            // not depend on what is visible on screen. It also takes entities on locked layers, so
+            // they are opened for read, as opening them for write would throw.
             PromptSelectionResult Pmss = ed.SelectAll();
             if (Pmss.Status == PromptStatus.OK)
             {
@@ -281,7 +293,7 @@ namespace BaseTools
                     foreach (ObjectId Id in SS.GetObjectIds())
                     {
                         // "as" skips any id that does not open as an Entity instead of throwing.
-                        Ent = selectTrans.GetObject(Id, OpenMode.ForWrite, true) as Entity;
+                        Ent = selectTrans.GetObject(Id, OpenMode.ForRead, true) as Entity;
                         if (Ent != null)
                             selectEntity.Add(Ent);
                     }
@@ -304,7 +316,7 @@ namespace BaseTools
             Tvs[tps.Length + 1] = new TypedValue((int)DxfCode.Operator, "or>");
             for (int i = 0; i < tps.Length; i++)
             {
-                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, tps[i].ToString());
+                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, DxfName(tps[i]));
             }
             SelectionFilter SSF = new SelectionFilter(Tvs);
             List<Entity> selectEntity = new List<Entity>();
@@ -316,7 +328,7 @@ namespace BaseTools
                     SelectionSet SS = Pmss.Value;
                     foreach (ObjectId Id in SS.GetObjectIds())
                     {
-                        Ent = (Entity)selectTrans.GetObject(Id, OpenMode.ForWrite, true);
+                        Ent = (Entity)selectTrans.GetObject(Id, OpenMode.ForRead, true);
                         if (Ent != null)
                             selectEntity.Add(Ent);
                     }
@@ -367,7 +379,7 @@ namespace BaseTools
             Tvs[tps.Length + 1] = new TypedValue((int)DxfCode.Operator, "or>");
             for (int i = 0; i < tps.Length; i++)
             {
-                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, tps[i].ToString());
+                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, DxfName(tps[i]));
             }
             SelectionFilter SSF = new SelectionFilter(Tvs);
 
@@ -431,7 +443,7 @@ namespace BaseTools
             Tvs[tps.Length + 1] = new TypedValue((int)DxfCode.Operator, "or>");
             for (int i = 0; i < tps.Length; i++)
             {
-                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, tps[i].ToString());
+                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, DxfName(tps[i]));
             }
 
             SelectionFilter SSF = new SelectionFilter(Tvs);
@@ -497,7 +509,7 @@ namespace BaseTools
             Tvs[tps.Length + 1] = new TypedValue((int)DxfCode.Operator, "or>");
             for (int i = 0; i < tps.Length; i++)
             {
-                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, tps[i].ToString());
+                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, DxfName(tps[i]));
             }
 
             SelectionFilter SSF = new SelectionFilter(Tvs);
@@ -561,7 +573,7 @@ namespace BaseTools
             Tvs[tps.Length + 1] = new TypedValue((int)DxfCode.Operator, "or>");
             for (int i = 0; i < tps.Length; i++)
             {
-                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, tps[i].ToString());
+                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, DxfName(tps[i]));
             }
 
             SelectionFilter SSF = new SelectionFilter(Tvs);
@@ -653,7 +665,7 @@ namespace BaseTools
             Tvs[tps.Length + 1] = new TypedValue((int)DxfCode.Operator, "or>");
             for (int i = 0; i < tps.Length; i++)
             {
-                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, tps[i].ToString());
+                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, DxfName(tps[i]));
             }
 
             SelectionFilter SSF = new SelectionFilter(Tvs);
@@ -855,7 +867,7 @@ namespace BaseTools
                     SelectionSet SS = Pmss.Value;
                     foreach (ObjectId Id in SS.GetObjectIds())
                     {
-                        Ent = (Entity)selectTrans.GetObject(Id, OpenMode.ForWrite, true);
+                        Ent = (Entity)selectTrans.GetObject(Id, OpenMode.ForRead, true);
                         if (Ent != null)
                             selectEntity.Add(Ent);
                     }
@@ -971,7 +983,7 @@ namespace BaseTools
             Tvs[tps.Length + 1] = new TypedValue((int)DxfCode.Operator, "or>");
             for (int i = 0; i < tps.Length; i++)
             {
-                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, tps[i].ToString());
+                Tvs[i + 1] = new TypedValue((int)DxfCode.Start, DxfName(tps[i]));
             }
 
             SelectionFilter SSF = new SelectionFilter(Tvs);

@@ -44,9 +44,9 @@ namespace BaseTools
                     ResultBuffer rb = new ResultBuffer();
                     rb.Add(new TypedValue((int)DxfCode.ExtendedDataRegAppName, appName));
                     // Only row 0 is read, so an empty table throws here and any further rows are
-                    // ignored.
+                    // ignored. The value is stored as text, as SetdataFromCol stores it.
                     object obj = table.Rows[0][dc];
-                    rb.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString, obj));
+                    rb.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString, obj.ToString()));
                     string strTmp = dc.DataType.Name;
                     rb.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString, strTmp));
                     // XData is assigned once per column inside the loop, so the final XData
@@ -104,7 +104,9 @@ namespace BaseTools
         public static DataTable GetXdataTable(Entity ent)
         {
             // The reader expects XData as repeated triples of name, value and type name; any other
-            // count or order misreads the groups or runs past the end.
+            // count or order misreads the groups or runs past the end. An entity without XData
+            // gives a null list, and then a table that holds no XData, here and in the readers
+            // below.
             DataTable dt = new DataTable();
             DataColumn dc;
             DataRow dr = dt.NewRow();
@@ -117,7 +119,7 @@ namespace BaseTools
             // The handle goes into a string column, so it comes back as text rather than as a
             // Handle.
             dr["CAD_ID"] = ent.Handle;
-            for (int i = 0; i < tvlist.Count; i += 3)
+            for (int i = 0; tvlist != null && i < tvlist.Count; i += 3)
             {
                 string appName = tvlist[i].Value.ToString();
                 dc = new DataColumn();
@@ -161,7 +163,7 @@ namespace BaseTools
             DataTable dt = temp.Clone();
             DataRow dr = dt.NewRow();
             TypedValueList tvlist = (TypedValueList)Ent.XData;
-            for (int i = 0; i < tvlist.Count; i += 3)
+            for (int i = 0; tvlist != null && i < tvlist.Count; i += 3)
             {
                 string appName = tvlist[i].Value.ToString();
                 if (dt.Columns.Contains(appName))
@@ -200,7 +202,7 @@ namespace BaseTools
             dc.DataType = System.Type.GetType("System.String");
             dt.Columns.Add(dc);
             dr["CAD_ID"] = ent.Handle;
-            for (int i = 0; i < tvlist.Count; i += 3)
+            for (int i = 0; tvlist != null && i < tvlist.Count; i += 3)
             {
                 // Each config row maps column 0, an application name, to column 1, a display name,
                 // compared case-insensitively in either direction.
@@ -284,7 +286,7 @@ namespace BaseTools
             // No CAD_ID column is added, unlike GetXdataTable.
             TypedValueList tvlist = (TypedValueList)ent.XData;
 
-            for (int i = 0; i < tvlist.Count; i += 3)
+            for (int i = 0; tvlist != null && i < tvlist.Count; i += 3)
             {
                 string appName = tvlist[i].Value.ToString();
                 dc = new DataColumn();
@@ -343,7 +345,7 @@ namespace BaseTools
 
             DataRow dr;
             TypedValueList tvlist = (TypedValueList)ent.XData;
-            for (int i = 0; i < tvlist.Count; i += 3)
+            for (int i = 0; tvlist != null && i < tvlist.Count; i += 3)
             {
                 dr = dt.NewRow();
                 dr["属性"] = tvlist[i].Value;

@@ -103,6 +103,7 @@ namespace EvdaRen.Tests
             // last, implied and lines through a point
             ObjectId line = doc.Database.ToModelSpace(new Line(new Point3d(-1000, 0, 0), new Point3d(-1000, 5000, 0)));
             Assert.Equal(line, SelectTool.SSGetLast().ObjectId);
+            Assert.Equal(15, SelectTool.SSGetAll(new[] { SelectTool.FilterType.Curve }).Count);   // 14 outlines and the line
             // a pick of another type than the allowed one is rejected and asked again
             CommandLine.Input("11000,5000\n-1000,2500\n");
             said = Said(() => Assert.Equal(line, SelectTool.Entsel("选择直线", "只能选择直线", "", typeof(Line), true).ObjectId));
@@ -222,8 +223,8 @@ namespace EvdaRen.Tests
             LayerTool.AddLayer("L4红", 1);
             LayerTool.AddLayer("L4不打印", 3, false);
             LayerTool.AddLayer("L4RGB", 10, 20, 30);
-            LayerTool.AddLayer("L4线宽", 1, 2, 3, LineWeight.LineWeight050);
-            Assert.Equal(ObjectId.Null, LayerTool.AddLayer("L4线宽", 1, 2, 3, LineWeight.LineWeight050));
+            ObjectId weight = LayerTool.AddLayer("L4线宽", 1, 2, 3, LineWeight.LineWeight050);
+            Assert.Equal(weight, LayerTool.AddLayer("L4线宽", 1, 2, 3, LineWeight.LineWeight050));
             Assert.Equal(1, LayerTool.GetLayerColor("L4红"));
             Assert.False(LayerTool.GetLayer("L4不打印").IsPlottable);
             Color rgb = LayerTool.GetLayerColorc("L4RGB");
@@ -263,6 +264,7 @@ namespace EvdaRen.Tests
             Assert.False(LayerTool.LayerExist("L4默认"));
             Assert.False(LayerTool.DeleteLayer("0"));
             Assert.False(LayerTool.DeleteLayer("无此层"));
+            Assert.False(LayerTool.DeleteLayer("绿地率"));   // still holds entities
             Assert.True(LayerTool.DeleteLayer("L4红"));
             Assert.False(LayerTool.LayerExist("L4红"));
             db.Clayer = LayerTool.GetLayer("L4不打印").ObjectId;
@@ -270,8 +272,11 @@ namespace EvdaRen.Tests
             // kept with a colour: an existing layer recoloured, a new one made (current layer back to 0)
             Assert.Equal(LayerTool.GetLayer("L4RGB").ObjectId, LayerTool.KeepLayerExsitAndColor("L4RGB", 5));
             Assert.Equal(5, LayerTool.GetLayerColor("L4RGB"));
+            Assert.Equal(ColorMethod.ByAci, LayerTool.GetLayerColorc("L4RGB").ColorMethod);
             LayerTool.KeepLayerExsitAndEmpty("L4新", 6);
             Assert.Equal(6, LayerTool.GetLayerColor("L4新"));
+            LayerTool.KeepLayerExsitAndEmpty("绿地率", 6);   // a layer in use is emptied, then made anew
+            Assert.True(SelectTool.SSAllGetByLayle("绿地率").Count == 0 && LayerTool.GetLayerColor("绿地率") == 6);
             Assert.Equal(LayerTool.GetLayer("0").ObjectId, db.Clayer);
         }
 
@@ -301,6 +306,8 @@ namespace EvdaRen.Tests
             cols.Rows.Add("名称", "阳台", "String");
             cols.Rows.Add("面积", "4.5", "Double");
             cols.Rows.Add("层数", "3", "Int16");
+            Assert.Empty(XdataTool1.GetXdataColTable(table).Rows);   // no xdata yet
+            Assert.Single(XdataTool1.GetXdataTable(table).Columns);
             XdataTool1.SetdataFromCol(table, cols);
             Assert.Equal(new[] { "ID|7|Int32", "名称|阳台|String", "面积|4.5|Double", "层数|3|Int16" },
                 XdataTool1.GetXdataColTable(table).Rows.Cast<System.Data.DataRow>().Select(r => string.Join("|", r.ItemArray)));
@@ -329,6 +336,7 @@ namespace EvdaRen.Tests
             first.Rows.Add(5, "住宅");
             XdataTool1.SetdataFromRow(row, first);
             Assert.Equal(new object[] { 5, "住宅" }, XdataTool1.GetNormalXdataTable(row).Rows[0].ItemArray);
+            Assert.Equal("5", XdataTool1.GetValueByAppName(row, "编号"));   // stored as text
             // one application's data deleted
             Assert.True(XdataTool1.DelAttribute(table, "名称"));
             Assert.Null(XdataTool1.GetValueByAppName(table, "名称"));
