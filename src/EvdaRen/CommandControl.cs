@@ -55,6 +55,9 @@ namespace EvdaRen
 
         private void btn_ShowLayer_CheckedChanged(object sender, EventArgs e)
         {
+            // With no drawing open there are no layers to turn off or on.
+            if (AcadApp.DocumentManager.MdiActiveDocument == null)
+                return;
             using (AcadApp.DocumentManager.MdiActiveDocument.LockDocument())
             {
 

@@ -402,7 +402,7 @@ namespace EvdaRen
             dtGNP.Rows[dtGNP.Rows.Count - 1]["计容建筑面积"] = dbjrztj;
             dtGNP.Rows[dtGNP.Rows.Count - 1]["计容建筑面积[住宅面积]"] = dbResi_jrzzj;
             dtGNP.Rows[dtGNP.Rows.Count - 1]["计容建筑面积[商业面积]"] = dbss_jrzj;
-            dtGNP.Rows[dtGNP.Rows.Count - 1]["计容建筑面积[其他面积]"] = dbResi_jrzzqt + dbss_qtrf;
+            dtGNP.Rows[dtGNP.Rows.Count - 1]["计容建筑面积[其他面积]"] = dbResi_jrzzqt + dbss_qtrf + dbOther_jrzzj;
             dtGNP.Rows[dtGNP.Rows.Count - 1]["不计容面积"] = dbbjrztjj;
             dtGNP.Rows[dtGNP.Rows.Count - 1]["不计容面积[地下建筑面积]"] = dbbase_bjrzdx;
             dtGNP.Rows[dtGNP.Rows.Count - 1]["不计容面积[公共开放]"] = dbResi_Bjrzzj + dbss_bjrzzj;

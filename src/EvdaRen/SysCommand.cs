@@ -43,8 +43,11 @@ namespace EvdaRen
         public static void ttt()
         {
             var entities = SelectTool.SSGet();
+            // Fewer than two selected entities, or a cancelled selection, print nothing.
+            if (entities.Count < 2)
+                return;
             Point3dCollection point3Collection = new Point3dCollection();
-            // Requires at least two selected entities, and only the first two are intersected.
+            // Only the first two selected entities are intersected.
             // OnBothOperands limits the result to points that lie on both curves as drawn, without
             // extending either one.
             entities[0].IntersectWith(entities[1], Intersect.OnBothOperands, point3Collection, IntPtr.Zero, IntPtr.Zero);
@@ -626,9 +629,9 @@ namespace EvdaRen
                 rowfirst["容积率"] = "%";
                 rowfirst["首层建筑占地面积"] = "M²";
                 rowfirst["绿地率"] = "%";
-                rowfirst["机动车总泊位"] = "M²";
-                rowfirst["机动车总泊位[地上停车位]"] = "M²";
-                rowfirst["机动车总泊位[地下停车位]"] = "M²";
+                rowfirst["机动车总泊位"] = "个";
+                rowfirst["机动车总泊位[地上停车位]"] = "个";
+                rowfirst["机动车总泊位[地下停车位]"] = "个";
                 tbl.Rows.Add(rowfirst);
                 string layerName = "总-用地红线";
                 var ents = SelectTool.SSAllGetByLayle(layerName);
@@ -659,7 +662,7 @@ namespace EvdaRen
                 rowlast["计容建筑面积[住宅面积]"] = "0";
                 rowlast["计容建筑面积[商业面积]"] = "0";
                 rowlast["计容建筑面积[其他面积]"] = "0";
-                rowlast["不计容面积"] = "M²";
+                rowlast["不计容面积"] = "0";
                 rowlast["不计容面积[地下建筑面积]"] = "0";
                 rowlast["不计容面积[公共开放]"] = "0";
                 rowlast["不计容面积[其他面积]"] = "0";

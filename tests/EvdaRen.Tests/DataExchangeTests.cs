@@ -113,6 +113,8 @@ namespace EvdaRen.Tests
             Assert.Equal("0\nEOF\n", File.ReadAllText(Path.Combine(dir, "备份", "总图.dxf")));
             Assert.False(copy.XCopy(Path.Combine(dir, "无此图.dxf"), Path.Combine(dir, "备份2")));
             Assert.True(Directory.Exists(Path.Combine(dir, "备份2")));
+            Directory.CreateDirectory(Path.Combine(dir, "备份3", "总图.dxf"));   // xcopy fails (exit 4): a folder holds the file's name
+            Assert.False(copy.XCopy(file, Path.Combine(dir, "备份3")));
             // net use (stubs/bin/net.exe): an unknown host writes net's error into the log, success leaves it empty
             string log = WithLog(() =>
             {

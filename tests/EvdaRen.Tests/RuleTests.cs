@@ -57,9 +57,9 @@ namespace EvdaRen.Tests
         [Fact]
         public void GetNUm_height_bands()
         {
-            // 0 -> 1; 2.8..3.6 -> 1; ..4.5 -> 1.5; ..6.6 -> 2; above: 1.5 + floor((h - 6.6) / 2.2)
-            double[] h = { 0, 3.0, 4.0, 4.5, 6.0, 6.6, 7.0, 10.0 };
-            Assert.Equal(new[] { 1, 1, 1.5, 1.5, 2, 2, 1.5, 2.5 }, h.Select(MapTKhelper.GetNUm));
+            // 0..3.6 -> 1 (below 2.8 too); ..4.5 -> 1.5; ..6.6 -> 2; above: 1.5 + floor((h - 6.6) / 2.2)
+            double[] h = { 0, 2.5, 3.0, 4.0, 4.5, 6.0, 6.6, 7.0, 10.0 };
+            Assert.Equal(new[] { 1, 1, 1, 1.5, 1.5, 2, 2, 1.5, 2.5 }, h.Select(MapTKhelper.GetNUm));
         }
 
         [Fact]
@@ -75,6 +75,9 @@ namespace EvdaRen.Tests
             Assert.Null(missing.Ent1);
             // Floor : Order : Number; text without digits keeps 1 and 1, roofs sort last
             Assert.Equal(new[] { "顶层:1:1", " 3~7 :3:5", "屋顶2:1002:1" },
+                MapTKhelper.GetMapTKInfo("住宅图框").Select(m => m.Floor + ":" + m.Order + ":" + m.Number));
+            Dwg.Labels("住宅图框", "屋顶");   // a roof with no digit still sorts last
+            Assert.Equal(new[] { "顶层:1:1", " 3~7 :3:5", "屋顶:1000:1" },
                 MapTKhelper.GetMapTKInfo("住宅图框").Select(m => m.Floor + ":" + m.Order + ":" + m.Number));
         }
 

@@ -153,6 +153,12 @@ namespace EvdaRen.Tests
             string[] cols = { "总建筑面积", "计容建筑面积", "计容建筑面积[住宅面积]", "计容建筑面积[其他面积]", "不计容面积", "不计容面积[地下建筑面积]", "容积率", "首层建筑占地面积", "机动车总泊位", "机动车总泊位[地下停车位]", "绿地率" };
             // 522.5 + 200; 553; 500; 2; 20.5 + 200; 200; 553 / 20000; 60; 2.7 + 5.2; 5.2; 6
             Assert.Equal(new[] { 722.5, 553, 500, 2, 220.5, 200, 0.028, 60, 7.9, 5.2, 6 }, cols.Select(c => Math.Round(double.Parse(r[c].ToString()), 6)));
+            // an other building (O1, 25 counted) adds to 计容建筑面积 and to its 其他面积 part
+            Cad.Open("building.dxf");
+            Cad.Run("btn_Other\nO1\n");
+            Click("btn_OneBuildStat");
+            Click("btn_GNP");
+            Assert.Equal(new[] { 578.0, 27 }, new[] { "计容建筑面积", "计容建筑面积[其他面积]" }.Select(c => double.Parse(r[c].ToString())));
         }
     }
 }

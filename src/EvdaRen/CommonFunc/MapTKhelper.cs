@@ -35,14 +35,16 @@ namespace EvdaRen.CommonFunc
 
                     mfa.Sentity = item;
                     mfa.IsBlock = true;
-                    AttributeCollection atc = item.AttributeCollection;
+                    // The reference is reopened here: the one SSGetByBlock returns belongs to its
+                    // transaction, which has already ended.
+                    AttributeCollection atc = ((BlockReference)tran.GetObject(item.ObjectId, OpenMode.ForRead)).AttributeCollection;
                     foreach (ObjectId objId in atc)
                     {
                         AttributeReference at = (AttributeReference)tran.GetObject(objId, OpenMode.ForRead);
                         switch (at.Tag)
                         {
                             case "第几层":
-                                System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("^[0-9]*");
+                                System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("^[0-9]");
                                 // Defaults that stay in effect whenever the parsing below throws
                                 // and the catch swallows the error.
                                 mfa.Number = 1;
@@ -51,11 +53,12 @@ namespace EvdaRen.CommonFunc
                                 {
                                     string str = ((DBText)at).TextString.Trim();
                                     // A roof label sorts after every ordinary storey: "屋顶2" gives
-                                    // Order 1002. Only the first character after the prefix is
-                                    // used.
+                                    // Order 1002 and "屋顶" alone 1000. Only the first character
+                                    // after the prefix is used.
                                     if (str.StartsWith("屋顶"))
                                     {
                                         str = str.Remove(0, 2);
+                                        mfa.Order = 1000;
                                         if (regex.IsMatch(str))
                                         {
                                             string order = str.Substring(0, 1);
@@ -68,11 +71,11 @@ namespace EvdaRen.CommonFunc
                                         {
                                             System.Text.RegularExpressions.Regex regex1 = new System.Text.RegularExpressions.Regex("^[0-9]*");
                                             // The leading digits give the first storey. Text with
-                                            // no leading digits makes int.Parse throw, and the
-                                            // defaults are kept.
+                                            // no leading digits keeps the defaults.
                                             int bh = int.Parse(regex1.Match(str).Value);
                                             // A range label covers several identical storeys.
-                                            // "3~7" gives Order 3 and Number 7 - 3 + 1 = 5.
+                                            // "3~7" gives Order 3 and Number 7 - 3 + 1 = 5; "3~x"
+                                            // keeps Number 1.
                                             if (str.Contains('~'))
                                             {
                                                 string[] strs = str.Split('~');
@@ -247,7 +250,8 @@ namespace EvdaRen.CommonFunc
             else
             {
                 double Number = 0;
-                if (h >= 2.8 && h <= 3.6)
+                // A height below 2.8 counts as one floor, as a zero height does.
+                if (h <= 3.6)
                 {
                     Number = 1;
                 }

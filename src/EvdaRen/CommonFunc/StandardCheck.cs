@@ -28,13 +28,13 @@ namespace EvdaRen.CommonFunc
                     LayerName = ""
                 });
             }
-            // Attribute references must be opened through a transaction; the block references
-            // themselves were already obtained by the helper.
+            // Attribute references must be opened through a transaction; the block references are
+            // reopened in it too, since the helper's transaction has already ended.
             using (Transaction trans = HostApplicationServices.WorkingDatabase.TransactionManager.StartTransaction())
             {
                 foreach (BlockReference blockReference in brefList)
                 {
-                    AttributeCollection attColl = blockReference.AttributeCollection;
+                    AttributeCollection attColl = ((BlockReference)trans.GetObject(blockReference.ObjectId, OpenMode.ForRead)).AttributeCollection;
                     foreach (ObjectId objectId in attColl)
                     {
 

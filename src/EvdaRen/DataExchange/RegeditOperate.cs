@@ -25,15 +25,17 @@ namespace EvdaRen.DataExchange
             object objReturn = null;
             // A missing subkey shows a message box and returns null. A missing value under an
             // existing key returns null without a message.
-            RegistryKey driver = GetRoot.OpenSubKey(Subkey);
-            if (driver != null)
-
-                objReturn = driver.GetValue(ValueName);
-
-            else
+            using (RegistryKey driver = GetRoot.OpenSubKey(Subkey))
             {
+                if (driver != null)
 
-                MessageBox.Show("注册表出错！请卸载后重新安装！");
+                    objReturn = driver.GetValue(ValueName);
+
+                else
+                {
+
+                    MessageBox.Show("注册表出错！请卸载后重新安装！");
+                }
             }
             return objReturn;
         }

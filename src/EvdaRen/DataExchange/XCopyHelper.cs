@@ -48,12 +48,13 @@ namespace EvdaRen.DataExchange
                 p.StartInfo.CreateNoWindow = true;
                 p.Start();
                 p.StandardInput.Close();
-                // Blocks until xcopy closes its output. The method then returns true whatever
-                // xcopy reported.
+                // Blocks until xcopy closes its output. Only exit code 0 means the file was copied.
                 string strRst = p.StandardOutput.ReadToEnd();
-                
+                p.WaitForExit();
+                bool copied = p.ExitCode == 0;
+                p.Dispose();
                 Console.WriteLine(strRst);
-                return true;
+                return copied;
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
@@ -119,7 +120,14 @@ namespace EvdaRen.SysFunction
             Match match = _reg.Match(p);
             if (!match.Success)
                 throw new Exception("属性错误");
-            // The last part may carry no index, since only the member name from group 1 is used.
+            // An indexed last part, such as "Cells[1,2]", sets or invokes the member's "Item" with
+            // the indices ahead of the values.
+            if (match.Groups[2].Success)
+            {
+                if (match.Groups[1].Success)
+                    obj = obj.GetType().InvokeMember(match.Groups[1].Value, BindingFlags.GetProperty, null, obj, null);
+                return obj.GetType().InvokeMember("Item", bindingFlags, null, obj, ToIntObj(match.Groups[2].Value.Split(',')).Concat(value).ToArray());
+            }
             return obj.GetType().InvokeMember(match.Groups[1].Value, bindingFlags, null, obj, value);
         }
 

@@ -387,7 +387,7 @@ namespace EvdaRen.UIForm
         private void dataGridView_House_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             // Any unparsable or empty cell throws, and the catch leaves the product and total as
-            // they were without telling the user.
+            // they were and tells the user.
             try
             {
                 var dt = sender as DataGridView;
@@ -419,7 +419,7 @@ namespace EvdaRen.UIForm
             }
             catch
             {
-            
+                BaseTools.CoutTool.Alert("系数须为数字，未重新计算！");
             }
         }
 
@@ -452,7 +452,7 @@ namespace EvdaRen.UIForm
             }
             catch
             {
-                
+                BaseTools.CoutTool.Alert("系数须为数字，未重新计算！");
             }
         }
     }
