@@ -732,12 +732,12 @@ namespace BaseTools
 
             Entity Ent = null;
             TypedValue[] Tvs = new TypedValue[LayerNames.Count+2];
-            Tvs[0] = new TypedValue(-4, "<or");
+            Tvs[0] = new TypedValue((int)DxfCode.Operator, "<or");
             for (int i = 0; i < LayerNames.Count; i++)
             {
                 Tvs[i+1] = new TypedValue((int)DxfCode.LayerName, LayerNames[i]);
             }
-            Tvs[LayerNames.Count + 1] = new TypedValue(-4, "or>");
+            Tvs[LayerNames.Count + 1] = new TypedValue((int)DxfCode.Operator, "or>");
             SelectionFilter SSF = new SelectionFilter(Tvs);
 
             List<Entity> selectEntity = new List<Entity>();
