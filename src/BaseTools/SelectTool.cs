@@ -922,7 +922,7 @@ namespace BaseTools
             List<ObjectId> selectEntityIDs = new List<ObjectId>();
             // Starts as an empty array, so a status other than OK returns an empty array, never
             // null.
-            ObjectId[] role = selectEntityIDs.ToArray();
+            ObjectId[] ids = selectEntityIDs.ToArray();
             PromptSelectionResult Pmss = ed.SelectAll(SSF);
             if (Pmss.Status == PromptStatus.OK)
             {
@@ -930,11 +930,11 @@ namespace BaseTools
                 {
                     // The ids come straight from the selection set. The transaction opens no
                     // object.
-                    role = Pmss.Value.GetObjectIds();
+                    ids = Pmss.Value.GetObjectIds();
                     selectTrans.Commit();
                 }
             }
-            return role;
+            return ids;
         }
         /// <summary>
         /// 按直线选择特定实体
