@@ -77,9 +77,9 @@ namespace BaseTools
             using (Transaction tr = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database.TransactionManager.StartTransaction())
             {
                 // The table and each record are opened for write although only names are read.
-                LayerTable pts = tr.GetObject(db.LayerTableId, OpenMode.ForWrite) as LayerTable;
+                LayerTable lt = tr.GetObject(db.LayerTableId, OpenMode.ForWrite) as LayerTable;
                 // Erased records are not skipped, so their names can appear in the list too.
-                foreach (ObjectId layerId in pts)
+                foreach (ObjectId layerId in lt)
                 {
                     LayerTableRecord ltr = tr.GetObject(layerId, OpenMode.ForWrite) as LayerTableRecord;
                     s.Add(ltr.Name);
@@ -324,27 +324,27 @@ namespace BaseTools
                 LayerTable lt = (LayerTable)tr.GetObject(HostApplicationServices.WorkingDatabase.LayerTableId, OpenMode.ForWrite);
                 // The current layer can never be erased, so its name is compared first, ignoring
                 // case, and a message is written instead of an erase.
-                LayerTableRecord x = (LayerTableRecord)tr.GetObject(HostApplicationServices.WorkingDatabase.Clayer, OpenMode.ForRead);
-                if (x.Name.ToLower() == layerName.ToLower()) Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n不能删除当前层");
+                LayerTableRecord currentLayer = (LayerTableRecord)tr.GetObject(HostApplicationServices.WorkingDatabase.Clayer, OpenMode.ForRead);
+                if (currentLayer.Name.ToLower() == layerName.ToLower()) Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n不能删除当前层");
                 else
                 {
-                    LayerTableRecord ltr_3;
+                    LayerTableRecord ltr;
                     if (lt.Has(layerName))
                     {
-                        ltr_3 = tr.GetObject(lt[layerName], OpenMode.ForWrite, true) as LayerTableRecord;
+                        ltr = tr.GetObject(lt[layerName], OpenMode.ForWrite, true) as LayerTableRecord;
                         // An erased record can still be found by Has, so erasure is checked before
                         // purging to avoid a second erase.
-                        if (ltr_3.IsErased) Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n此层已经被删除");
+                        if (ltr.IsErased) Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n此层已经被删除");
                         else
                         {
                             ObjectIdCollection idrf = new ObjectIdCollection();
-                            idrf.Add(ltr_3.ObjectId);
+                            idrf.Add(ltr.ObjectId);
                             // Purge removes from the collection every id that still has
                             // references, so an emptied collection means the layer is in use and
                             // must not be erased.
                             HostApplicationServices.WorkingDatabase.Purge(idrf);
                             if (idrf.Count == 0) Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n不能删除包含对象的图层");
-                            else ltr_3.Erase();
+                            else ltr.Erase();
                         }
                     }
                     else Application.DocumentManager.MdiActiveDocument.Editor.WriteMessage("\n没有此图层");
