@@ -568,11 +568,11 @@ namespace BaseTools
                 // return false before the transaction commits.
                 if (layerName == "0" || layerName == "Defpoints") return false;
                 if (!lt.Has(layerName)) return false;
-                ObjectId ltr_1 = lt[layerName];
+                ObjectId layerId = lt[layerName];
                 // The current layer cannot be erased, so it is refused before any record is opened
                 // for write.
-                if (ltr_1 == HostApplicationServices.WorkingDatabase.Clayer) return false;
-                if (ltr_1.IsErased)
+                if (layerId == HostApplicationServices.WorkingDatabase.Clayer) return false;
+                if (layerId.IsErased)
                 {
                     foreach (ObjectId i in lt)
                     {
@@ -595,8 +595,8 @@ namespace BaseTools
                 }
                 else
                 {
-                    LayerTableRecord ltr = (LayerTableRecord)tr.TransactionManager.TopTransaction.GetObject(ltr_1, OpenMode.ForWrite);
-                    ObjectIdCollection idrf = new ObjectIdCollection(new[] { ltr_1 });
+                    LayerTableRecord ltr = (LayerTableRecord)tr.TransactionManager.TopTransaction.GetObject(layerId, OpenMode.ForWrite);
+                    ObjectIdCollection idrf = new ObjectIdCollection(new[] { layerId });
                     db.Purge(idrf);
                     if (idrf.Count == 0) return false;
                     ltr.Erase(true);
@@ -695,9 +695,9 @@ namespace BaseTools
 
                     if (lt.Has(layerName))
                     {
-                        ObjectId ltr_1 = lt[layerName];
+                        ObjectId layerId = lt[layerName];
 
-                        if (ltr_1.IsErased)
+                        if (layerId.IsErased)
                         {
                             //遍历图层表
                             foreach (ObjectId i in lt)
@@ -715,7 +715,7 @@ namespace BaseTools
                         else
                         {
                             //得到需要的图层信息
-                            LayerTableRecord ltr = tr.GetObject(ltr_1, OpenMode.ForWrite) as LayerTableRecord;
+                            LayerTableRecord ltr = tr.GetObject(layerId, OpenMode.ForWrite) as LayerTableRecord;
                             ltr.Color = Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByAci, index);
                             id = ltr.ObjectId;
                         }
