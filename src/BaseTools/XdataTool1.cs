@@ -45,10 +45,8 @@ namespace BaseTools
                     rb.Add(new TypedValue((int)DxfCode.ExtendedDataRegAppName, appName));
                     // Only row 0 is read, so an empty table throws here and any further rows are
                     // ignored. The value is stored as text, as SetdataFromCol stores it.
-                    object obj = table.Rows[0][dc];
-                    rb.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString, obj.ToString()));
-                    string strTmp = dc.DataType.Name;
-                    rb.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString, strTmp));
+                    rb.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString, table.Rows[0][dc].ToString()));
+                    rb.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString, dc.DataType.Name));
                     // XData is assigned once per column inside the loop, so the final XData
                     // depends on how the entity merges groups with different application names;
                     // the readers below expect all groups to end up together in triples.
