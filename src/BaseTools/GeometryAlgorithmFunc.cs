@@ -61,8 +61,8 @@ namespace BaseTools
                             Line line2 = sstGetLineList[j] as Line;
                             LineSegment3d LineSeg2 = new LineSegment3d(line2.StartPoint, line2.EndPoint);
 
-                            Curve3d curve1 = LineSeg1 as Curve3d;
-                            Curve3d curve2 = LineSeg2 as Curve3d;
+                            Curve3d curve1 = LineSeg1;
+                            Curve3d curve2 = LineSeg2;
                             CurveCurveIntersector3d curveCurveIntersector3D = new CurveCurveIntersector3d(curve1, curve2, Vector3d.ZAxis);
                             // Only a single crossing is kept. Collinear overlapping segments give
                             // another count and are skipped, which is how collinear pairs drop
@@ -142,8 +142,8 @@ namespace BaseTools
         {
             LineSegment3d LineSeg1 = new LineSegment3d(line1.StartPoint, line1.EndPoint);
             LineSegment3d LineSeg2 = new LineSegment3d(line2.StartPoint, line2.EndPoint);
-            Curve3d curve1 = LineSeg1 as Curve3d;
-            Curve3d curve2 = LineSeg2 as Curve3d;
+            Curve3d curve1 = LineSeg1;
+            Curve3d curve2 = LineSeg2;
             //返回两条线上彼此距离最近的点
             PointOnCurve3d[] ptOnCurve = curve1.GetClosestPointTo(curve2);
             // Index 1 is the point on curve2. Measuring from it back to curve1 gives the minimum
@@ -165,8 +165,8 @@ namespace BaseTools
         {
             LineSegment3d LineSeg1 = new LineSegment3d(line1.StartPoint, line1.EndPoint);
             LineSegment3d LineSeg2 = new LineSegment3d(line2.StartPoint, line2.EndPoint);
-            Curve3d curve1 = LineSeg1 as Curve3d;
-            Curve3d curve2 = LineSeg2 as Curve3d;
+            Curve3d curve1 = LineSeg1;
+            Curve3d curve2 = LineSeg2;
             //返回两条线上彼此距离最近的点
             PointOnCurve3d[] ptOnCurve = curve1.GetClosestPointTo(curve2);
             Point3d clostPoint1 = ptOnCurve[1].Point;
@@ -192,8 +192,8 @@ namespace BaseTools
         {
             LineSegment3d LineSeg1 = new LineSegment3d(line1.StartPoint, line1.EndPoint);
             LineSegment3d LineSeg2 = new LineSegment3d(line2.StartPoint, line2.EndPoint);
-            Curve3d curve1 = LineSeg1 as Curve3d;
-            Curve3d curve2 = LineSeg2 as Curve3d;
+            Curve3d curve1 = LineSeg1;
+            Curve3d curve2 = LineSeg2;
             CurveCurveIntersector3d curveCurveIntersector3D = new CurveCurveIntersector3d(curve1, curve2, Vector3d.ZAxis);
             List<Point3d> intp = new List<Point3d>();
            
@@ -219,8 +219,8 @@ namespace BaseTools
         {
             LineSegment3d LineSeg1 = new LineSegment3d(line1.StartPoint, line1.EndPoint);
             LineSegment3d LineSeg2 = new LineSegment3d(line2.StartPoint, line2.EndPoint);
-            Curve3d curve1 = LineSeg1 as Curve3d;
-            Curve3d curve2 = LineSeg2 as Curve3d;
+            Curve3d curve1 = LineSeg1;
+            Curve3d curve2 = LineSeg2;
             CurveCurveIntersector3d curveCurveIntersector3D = new CurveCurveIntersector3d(curve1, curve2, Vector3d.ZAxis);
             List<Point3d> intp = new List<Point3d>();
            
@@ -260,8 +260,8 @@ namespace BaseTools
         {
             LineSegment3d LineSeg1 = new LineSegment3d(line1.StartPoint, line1.EndPoint);
             LineSegment3d LineSeg2 = new LineSegment3d(line2.StartPoint, line2.EndPoint);
-            Curve3d curve1 = LineSeg1 as Curve3d;
-            Curve3d curve2 = LineSeg2 as Curve3d;
+            Curve3d curve1 = LineSeg1;
+            Curve3d curve2 = LineSeg2;
             CurveCurveIntersector3d curveCurveIntersector3D = new CurveCurveIntersector3d(curve1, curve2, Vector3d.ZAxis);
             
             // Stays at the origin when there is no single intersection, so callers cannot tell "no
@@ -289,8 +289,8 @@ namespace BaseTools
         {
             LineSegment3d LineSeg1 = new LineSegment3d(new Point3d(S_X1, S_Y1, S_Z1), new Point3d(E_X1, E_Y1, E_Z1));
             LineSegment3d LineSeg2 = new LineSegment3d(new Point3d(S_X2, S_Y2, S_Z2), new Point3d(E_X2, E_Y2, E_Z2));
-            Curve3d curve1 = LineSeg1 as Curve3d;
-            Curve3d curve2 = LineSeg2 as Curve3d;
+            Curve3d curve1 = LineSeg1;
+            Curve3d curve2 = LineSeg2;
             //返回两条线上彼此距离最近的点
             PointOnCurve3d[] ptOnCurve = curve1.GetClosestPointTo(curve2);
             Point3d clostPoint = ptOnCurve[1].Point;
