@@ -397,8 +397,7 @@ namespace EvdaRen.UIForm
                 // 11 for the edited column, then the row 12 total is recomputed.
                 if (e.RowIndex == 10)
                 {
-                    object o = dt.Rows[10].Cells[e.ColumnIndex].Value;
-                    double d1 = double.Parse(o.ToString());
+                    double d1 = double.Parse(dt.Rows[10].Cells[e.ColumnIndex].Value.ToString());
                     double d2 = double.Parse(dt.Rows[11].Cells[e.ColumnIndex].Value.ToString());
                     dt.Rows[12].Cells[e.ColumnIndex].Value = d2*d1;
                     double dSum = 0;
@@ -434,8 +433,7 @@ namespace EvdaRen.UIForm
                 // the label column here is "名称".
                 if (e.RowIndex == 2)
                 {
-                    object o = dt.Rows[2].Cells[e.ColumnIndex].Value;
-                    double d1 = double.Parse(o.ToString());
+                    double d1 = double.Parse(dt.Rows[2].Cells[e.ColumnIndex].Value.ToString());
                     double d2 = double.Parse(dt.Rows[3].Cells[e.ColumnIndex].Value.ToString());
                     dt.Rows[4].Cells[e.ColumnIndex].Value = d2 * d1;
                     double dSum = 0;
