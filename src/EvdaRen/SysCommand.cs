@@ -448,9 +448,7 @@ namespace EvdaRen
                     // Commercial capped area is commercial plus other-use area. Nothing is put in
                     // the uncapped part here, so 不计容面积 is always 0 and 建筑面积 equals the unscaled
                     // capped area.
-                    var huxingnum = buss + otheruser;
-
-                    var all = huxingnum;
+                    var all = buss + otheruser;
                     var all2 = 0.0;
                     double zao = MapTKhelper.GetNUm(floorheight);
                     row["系数"] = zao;
