@@ -320,7 +320,7 @@ namespace EvdaRen
                     // GetNUm(0) for such rows.
                     double zao = MapTKhelper.GetNUm(floorheight);
                     row["系数"] = zao;
-                    double huxingnum = MapTKhelper.GetYangtaiArea("户型", mapAtt.Sentity);
+                    double huxingYangtaiArea = MapTKhelper.GetYangtaiArea("户型", mapAtt.Sentity);
                     ///总面积
                     row["建筑面积"] = all1 + all2;
                     row["建筑面积[住宅面积]"] = housearea;
