@@ -734,13 +734,13 @@ namespace EvdaRen
             {
                 var hatchStd = LayerHatchStandard.InitLayerHatchStandard;
                 var layerNames = hatchStd.Select(s => s.LayerNmae);
-                foreach (var lne in layerNames)
+                foreach (var layerName in layerNames)
                 {
                     // Hatches live on a companion layer named after the source layer with "_Hatch"
                     // appended. Only those layers are cleared; the source outlines stay.
-                    string layerName2 = lne + "_Hatch";
-                    var ents2 = SelectTool.SSAllGetByLayle(layerName2);
-                    foreach (var ent in ents2)
+                    string hatchLayerName = layerName + "_Hatch";
+                    var ents = SelectTool.SSAllGetByLayle(hatchLayerName);
+                    foreach (var ent in ents)
                     {
                         ent.Erase();
                     }
