@@ -320,7 +320,7 @@ namespace EvdaRen
                     // GetNUm(0) for such rows.
                     double zao = MapTKhelper.GetNUm(floorheight);
                     row["系数"] = zao;
-                    double huxingnum = MapTKhelper.GetYangtaiArea("户型", mapAtt.Sentity);
+                    double huxingYangtaiArea = MapTKhelper.GetYangtaiArea("户型", mapAtt.Sentity);
                     ///总面积
                     row["建筑面积"] = all1 + all2;
                     row["建筑面积[住宅面积]"] = housearea;
@@ -448,9 +448,7 @@ namespace EvdaRen
                     // Commercial capped area is commercial plus other-use area. Nothing is put in
                     // the uncapped part here, so 不计容面积 is always 0 and 建筑面积 equals the unscaled
                     // capped area.
-                    var huxingnum = buss + otheruser;
-
-                    var all = huxingnum;
+                    var all = buss + otheruser;
                     var all2 = 0.0;
                     double zao = MapTKhelper.GetNUm(floorheight);
                     row["系数"] = zao;
@@ -736,13 +734,13 @@ namespace EvdaRen
             {
                 var hatchStd = LayerHatchStandard.InitLayerHatchStandard;
                 var layerNames = hatchStd.Select(s => s.LayerNmae);
-                foreach (var lne in layerNames)
+                foreach (var layerName in layerNames)
                 {
                     // Hatches live on a companion layer named after the source layer with "_Hatch"
                     // appended. Only those layers are cleared; the source outlines stay.
-                    string layerName2 = lne + "_Hatch";
-                    var ents2 = SelectTool.SSAllGetByLayle(layerName2);
-                    foreach (var ent in ents2)
+                    string hatchLayerName = layerName + "_Hatch";
+                    var ents = SelectTool.SSAllGetByLayle(hatchLayerName);
+                    foreach (var ent in ents)
                     {
                         ent.Erase();
                     }
