@@ -96,7 +96,7 @@ namespace EvdaRen.CommonFunc
                             // The hatch is added to model space before its pattern and loops are
                             // set. An associative hatch can only link to boundaries while it is in
                             // the database.
-                            BaseTools.BaseTools.ToModelSpace(HostApplicationServices.WorkingDatabase, (Entity)hatchDAreaRight);
+                            BaseTools.BaseTools.ToModelSpace(HostApplicationServices.WorkingDatabase, hatchDAreaRight);
                             hatchDAreaRight.SetHatchPattern(HatchPatternType.PreDefined, hatch.HatchName);
                             hatchDAreaRight.Associative = true;
                             hatchDAreaRight.AppendLoop(HatchLoopTypes.Outermost, areaBoundary);//创建区域填充边界                               
@@ -185,7 +185,7 @@ namespace EvdaRen.CommonFunc
                             areaTextBorder.Add(areaText.Id);
 
                             Hatch hatchDAreaRight = new Hatch();
-                            BaseTools.BaseTools.ToModelSpace(HostApplicationServices.WorkingDatabase, (Entity)hatchDAreaRight);
+                            BaseTools.BaseTools.ToModelSpace(HostApplicationServices.WorkingDatabase, hatchDAreaRight);
                             hatchDAreaRight.SetHatchPattern(HatchPatternType.PreDefined, hatch.HatchName);
                             hatchDAreaRight.Associative = true;
                             hatchDAreaRight.AppendLoop(HatchLoopTypes.Outermost, areaBoundary);//创建区域填充边界                               

@@ -51,7 +51,7 @@ namespace EvdaRen.CommonFunc
                                 mfa.Order = 1;
                                 try
                                 {
-                                    string str = ((DBText)at).TextString.Trim();
+                                    string str = at.TextString.Trim();
                                     // A roof label sorts after every ordinary storey: "屋顶2" gives
                                     // Order 1002 and "屋顶" alone 1000. Only the first character
                                     // after the prefix is used.
@@ -94,7 +94,7 @@ namespace EvdaRen.CommonFunc
                                 }
                                 // The raw attribute text is kept unchanged for display, whether or
                                 // not parsing succeeded.
-                                mfa.Floor = ((DBText)at).TextString;
+                                mfa.Floor = at.TextString;
                                 break;
                         }
                     }
@@ -298,7 +298,7 @@ namespace EvdaRen.CommonFunc
             {
                 foreach (var item in pGenObjs)
                 {
-                    string str = XdataTool.GetXdata((DBObject)item);
+                    string str = XdataTool.GetXdata(item);
                     DBDictionary dict = tran.GetObject(db.GroupDictionaryId, OpenMode.ForRead) as DBDictionary;
                     try
                     {

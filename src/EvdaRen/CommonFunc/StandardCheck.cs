@@ -46,7 +46,7 @@ namespace EvdaRen.CommonFunc
                                 // Reads the attribute through its DBText base to get the label
                                 // text. Leading and trailing spaces are trimmed before the prefix
                                 // test, so " 3F " is checked as "3F".
-                                string number = ((DBText)attref).TextString.Trim();
+                                string number = attref.TextString.Trim();
                                 // A roof label drops its two-character "屋顶" prefix and must then
                                 // start with a digit too: "屋顶2" passes, while "屋顶" alone becomes
                                 // empty and fails.
@@ -68,7 +68,7 @@ namespace EvdaRen.CommonFunc
                                         Ent1 = blockReference,
                                         Ent2 = null,
                                         ErrorType = ErrType.图框块命名不规范,
-                                        ErrorMessage = "标准图框块:" + blkName + ",中的命名“" + ((DBText)attref).TextString + "”不符合规范！",
+                                        ErrorMessage = "标准图框块:" + blkName + ",中的命名“" + attref.TextString + "”不符合规范！",
                                         LayerName = ""
                                     });
                                 }

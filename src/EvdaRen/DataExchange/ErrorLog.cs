@@ -44,7 +44,7 @@ namespace EvdaRen.DataExchange
             objFilestream = new FileStream(strFilePath, FileMode.Append);
             // StreamWriter defaults to UTF-8; an exception before the Close calls leaves the file
             // handle open.
-            objStreamWriter = new StreamWriter((Stream) objFilestream);
+            objStreamWriter = new StreamWriter(objFilestream);
             objStreamWriter.WriteLine("==================================================================================================");
             objStreamWriter.WriteLine("错误信息：" + strMessage);
             objStreamWriter.WriteLine("时间：" + DateTime.Now);
@@ -63,7 +63,7 @@ namespace EvdaRen.DataExchange
                 return "";
             }
             FileStream objFilestream = new FileStream(strFilePath, FileMode.Open);
-            StreamReader objStreamReader = new StreamReader((Stream) objFilestream);
+            StreamReader objStreamReader = new StreamReader(objFilestream);
             string content = objStreamReader.ReadToEnd();
             objStreamReader.Close();
             objFilestream.Close();
