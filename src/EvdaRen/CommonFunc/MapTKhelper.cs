@@ -106,8 +106,7 @@ namespace EvdaRen.CommonFunc
 
             // Orders storeys bottom to top, with roofs last. OrderBy is stable, so equal orders
             // keep their drawing order.
-            List<MapFrameAtt> mapfas = mfas.OrderBy(s => s.Order).ToList();
-            return mapfas;
+            return mfas.OrderBy(s => s.Order).ToList();
         }
 
         /// <summary>
