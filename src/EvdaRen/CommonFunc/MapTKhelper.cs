@@ -178,19 +178,19 @@ namespace EvdaRen.CommonFunc
                 // Only the first entity on the height layer is examined.
                 for (int a = 0; a < 1; a++)
                 {
-                    dynamic item1 = pGenObjs[a].AcadObject;
+                    dynamic dimObj = pGenObjs[a].AcadObject;
                     // Elevation marks are looked for only inside the window of a dimension object.
-                    if (item1.ObjectName == "TDbDimension2")
+                    if (dimObj.ObjectName == "TDbDimension2")
                     {
                         List<Entity> pGenObjs1 = SelectTool.SSAllGetByLayleAndWindow(splitLayer, pGenObjs[a]);
                         if (pGenObjs1.Count > 0)
                         {
-                            foreach (var item2 in pGenObjs1)
+                            foreach (var ent in pGenObjs1)
                             {
-                                dynamic item3 = item2.AcadObject;
-                                if (item3.ObjectName == "TDbSymbElevation")
+                                dynamic entObj = ent.AcadObject;
+                                if (entObj.ObjectName == "TDbSymbElevation")
                                 {
-                                    string str = item3.Text;
+                                    string str = entObj.Text;
                                     // Mark text is split on '&'; the part after it is taken as the
                                     // storey label.
                                     if (str.Contains("&"))
@@ -201,7 +201,7 @@ namespace EvdaRen.CommonFunc
                                         // The mark's position is its intersection with the
                                         // dimension. Marks that do not touch the dimension are
                                         // ignored.
-                                        item2.IntersectWith(pGenObjs[a], Intersect.OnBothOperands, pt, IntPtr.Zero, IntPtr.Zero
+                                        ent.IntersectWith(pGenObjs[a], Intersect.OnBothOperands, pt, IntPtr.Zero, IntPtr.Zero
 );
                                         if (pt.Count > 0)
                                         {
@@ -306,13 +306,13 @@ namespace EvdaRen.CommonFunc
                         double area = 0;
                         // Sums all other closed polylines in the group; the outline itself is
                         // skipped.
-                        foreach (var item1 in gp.GetAllEntityIds())
+                        foreach (var id in gp.GetAllEntityIds())
                         {
-                            if (item1 == item.ObjectId)
+                            if (id == item.ObjectId)
                             {
                                 continue;
                             }
-                            Polyline ply = tran.GetObject(item1, OpenMode.ForRead) as Polyline;
+                            Polyline ply = tran.GetObject(id, OpenMode.ForRead) as Polyline;
                             if (ply != null)
                             {
                                 area = area + ply.Area;
