@@ -104,7 +104,7 @@ namespace EvdaRen.CommonFunc
                             // around the label.
                             hatchDAreaRight.AppendLoop(HatchLoopTypes.Default, areaTextBorder);//创建文本边界
                             hatchDAreaRight.Transparency = new Transparency(hatch.Transparency);
-                            hatchDAreaRight.ColorIndex = (int)hatch.ColorIndex;
+                            hatchDAreaRight.ColorIndex = hatch.ColorIndex;
                             hatchDAreaRight.EvaluateHatch(true);
                             hatchDAreaRight.Layer = newLayerName;
                             acTrans.Commit();
@@ -191,7 +191,7 @@ namespace EvdaRen.CommonFunc
                             hatchDAreaRight.AppendLoop(HatchLoopTypes.Outermost, areaBoundary);//创建区域填充边界                               
                             hatchDAreaRight.AppendLoop(HatchLoopTypes.Default, areaTextBorder);//创建文本边界
                             hatchDAreaRight.Transparency = new Transparency(hatch.Transparency);
-                            hatchDAreaRight.ColorIndex = (int)hatch.ColorIndex;
+                            hatchDAreaRight.ColorIndex = hatch.ColorIndex;
                             hatchDAreaRight.EvaluateHatch(true);
                             hatchDAreaRight.Layer = newLayerName;
                             acTrans.Commit();
