@@ -51,7 +51,7 @@ namespace EvdaRen.CommonFunc
                                 mfa.Order = 1;
                                 try
                                 {
-                                    string str = ((DBText)at).TextString.Trim();
+                                    string str = at.TextString.Trim();
                                     // A roof label sorts after every ordinary storey: "屋顶2" gives
                                     // Order 1002 and "屋顶" alone 1000. Only the first character
                                     // after the prefix is used.
@@ -94,7 +94,7 @@ namespace EvdaRen.CommonFunc
                                 }
                                 // The raw attribute text is kept unchanged for display, whether or
                                 // not parsing succeeded.
-                                mfa.Floor = ((DBText)at).TextString;
+                                mfa.Floor = at.TextString;
                                 break;
                         }
                     }
@@ -106,8 +106,7 @@ namespace EvdaRen.CommonFunc
 
             // Orders storeys bottom to top, with roofs last. OrderBy is stable, so equal orders
             // keep their drawing order.
-            List<MapFrameAtt> mapfas = mfas.OrderBy(s => s.Order).ToList();
-            return mapfas;
+            return mfas.OrderBy(s => s.Order).ToList();
         }
 
         /// <summary>
@@ -179,19 +178,19 @@ namespace EvdaRen.CommonFunc
                 // Only the first entity on the height layer is examined.
                 for (int a = 0; a < 1; a++)
                 {
-                    dynamic item1 = pGenObjs[a].AcadObject;
+                    dynamic dimObj = pGenObjs[a].AcadObject;
                     // Elevation marks are looked for only inside the window of a dimension object.
-                    if (item1.ObjectName == "TDbDimension2")
+                    if (dimObj.ObjectName == "TDbDimension2")
                     {
                         List<Entity> pGenObjs1 = SelectTool.SSAllGetByLayleAndWindow(splitLayer, pGenObjs[a]);
                         if (pGenObjs1.Count > 0)
                         {
-                            foreach (var item2 in pGenObjs1)
+                            foreach (var ent in pGenObjs1)
                             {
-                                dynamic item3 = item2.AcadObject;
-                                if (item3.ObjectName == "TDbSymbElevation")
+                                dynamic entObj = ent.AcadObject;
+                                if (entObj.ObjectName == "TDbSymbElevation")
                                 {
-                                    string str = item3.Text;
+                                    string str = entObj.Text;
                                     // Mark text is split on '&'; the part after it is taken as the
                                     // storey label.
                                     if (str.Contains("&"))
@@ -202,7 +201,7 @@ namespace EvdaRen.CommonFunc
                                         // The mark's position is its intersection with the
                                         // dimension. Marks that do not touch the dimension are
                                         // ignored.
-                                        item2.IntersectWith(pGenObjs[a], Intersect.OnBothOperands, pt, IntPtr.Zero, IntPtr.Zero
+                                        ent.IntersectWith(pGenObjs[a], Intersect.OnBothOperands, pt, IntPtr.Zero, IntPtr.Zero
 );
                                         if (pt.Count > 0)
                                         {
@@ -298,7 +297,7 @@ namespace EvdaRen.CommonFunc
             {
                 foreach (var item in pGenObjs)
                 {
-                    string str = XdataTool.GetXdata((DBObject)item);
+                    string str = XdataTool.GetXdata(item);
                     DBDictionary dict = tran.GetObject(db.GroupDictionaryId, OpenMode.ForRead) as DBDictionary;
                     try
                     {
@@ -307,13 +306,13 @@ namespace EvdaRen.CommonFunc
                         double area = 0;
                         // Sums all other closed polylines in the group; the outline itself is
                         // skipped.
-                        foreach (var item1 in gp.GetAllEntityIds())
+                        foreach (var id in gp.GetAllEntityIds())
                         {
-                            if (item1 == item.ObjectId)
+                            if (id == item.ObjectId)
                             {
                                 continue;
                             }
-                            Polyline ply = tran.GetObject(item1, OpenMode.ForRead) as Polyline;
+                            Polyline ply = tran.GetObject(id, OpenMode.ForRead) as Polyline;
                             if (ply != null)
                             {
                                 area = area + ply.Area;
