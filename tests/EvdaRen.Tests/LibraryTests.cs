@@ -57,7 +57,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L1_SelectTool_selects_by_prompt_type_layer_block_window_fence_pick_implied_last_and_point()
+        public void SelectTool_selects_by_prompt_type_layer_block_window_fence_pick_implied_last_and_point()
         {
             Document doc = Cad.Open("building.dxf");
             var poly = new[] { SelectTool.FilterType.LWPOLYLINE };
@@ -116,7 +116,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L2_CinTool_reads_each_kind_of_answer_and_CoutTool_writes_messages()
+        public void CinTool_reads_each_kind_of_answer_and_CoutTool_writes_messages()
         {
             Cad.Open(null);
             string file = typeof(LibraryTests).Assembly.Location, dir = System.IO.Path.GetDirectoryName(file);
@@ -152,7 +152,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L3_DrawingTool_draws_entities_leaders_groups_arrow_lines_and_axes()
+        public void DrawingTool_draws_entities_leaders_groups_arrow_lines_and_axes()
         {
             Database db = Cad.Open(null).Database;
             LayerTool.AddLayer("标注");
@@ -214,7 +214,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L4_LayerTool_adds_lists_switches_empties_and_deletes_layers()
+        public void LayerTool_adds_lists_switches_empties_and_deletes_layers()
         {
             Database db = Cad.Open("site.dxf").Database;
             ObjectId plain = LayerTool.AddLayer("L4默认");
@@ -281,7 +281,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L5_XdataTool_tags_entities_and_XdataTool1_stores_tables_of_xdata()
+        public void XdataTool_tags_entities_and_XdataTool1_stores_tables_of_xdata()
         {
             Database db = Cad.Open(null).Database;
             ObjectId tagged = db.ToModelSpace(new Line(new Point3d(0, 0, 0), new Point3d(10, 0, 0)));

@@ -23,7 +23,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L6_JigTool_draws_lines_rectangles_polylines_circles_and_leaders_from_picked_points()
+        public void JigTool_draws_lines_rectangles_polylines_circles_and_leaders_from_picked_points()
         {
             Database db = Cad.Open(null).Database;
             CommandLine.Input("0,0\n10,0\n0,0\n4,3\n0,0\n10,0\nC\n10,10\nC\n5,5\n8,9\n20,10\n20,1.5\n");
@@ -67,7 +67,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L7_GeometryAlgorithmFunc_computes_extents_crossings_distances_and_offset_points()
+        public void GeometryAlgorithmFunc_computes_extents_crossings_distances_and_offset_points()
         {
             Database db = Cad.Open("site.dxf").Database;
             Assert.Equal(new[] { new Point3d(0, 100, 0), new Point3d(200, 100, 0), new Point3d(200, 0, 0), new Point3d(0, 0, 0) },
@@ -110,7 +110,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L8_PointSymbolTool_and_XrefTools_bring_drawings_in_as_blocks_references_and_xrefs()
+        public void PointSymbolTool_and_XrefTools_bring_drawings_in_as_blocks_references_and_xrefs()
         {
             Database db = Cad.Open(null).Database;
             Assert.False(PointSymbolTool.ImportEntityFromDwg(Data("无此图.dxf")));
@@ -140,7 +140,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L9_HighlightEntTool_flashes_zooms_and_selects_and_EntPropertyTool_sets_colours()
+        public void HighlightEntTool_flashes_zooms_and_selects_and_EntPropertyTool_sets_colours()
         {
             Document doc = Cad.Open(null);
             Database db = doc.Database;
@@ -170,7 +170,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L10_CADCommand_and_CommandTool_send_commands_and_set_system_variables()
+        public void CADCommand_and_CommandTool_send_commands_and_set_system_variables()
         {
             Document doc = Cad.Open(null);
             CommandLine.Load(typeof(LibraryTests2).Assembly);
