@@ -217,20 +217,20 @@ namespace EvdaRen.Tests
         public void LayerTool_adds_lists_switches_empties_and_deletes_layers()
         {
             Database db = Cad.Open("site.dxf").Database;
-            ObjectId plain = LayerTool.AddLayer("L4默认");
-            Assert.Equal(plain, LayerTool.AddLayer("L4默认", 1));   // an existing layer is returned unchanged
-            Assert.Equal(7, LayerTool.GetLayerColor("L4默认"));
-            LayerTool.AddLayer("L4红", 1);
-            LayerTool.AddLayer("L4不打印", 3, false);
-            LayerTool.AddLayer("L4RGB", 10, 20, 30);
-            ObjectId weight = LayerTool.AddLayer("L4线宽", 1, 2, 3, LineWeight.LineWeight050);
-            Assert.Equal(weight, LayerTool.AddLayer("L4线宽", 1, 2, 3, LineWeight.LineWeight050));
-            Assert.Equal(1, LayerTool.GetLayerColor("L4红"));
-            Assert.False(LayerTool.GetLayer("L4不打印").IsPlottable);
-            Color rgb = LayerTool.GetLayerColorc("L4RGB");
+            ObjectId plain = LayerTool.AddLayer("测试默认");
+            Assert.Equal(plain, LayerTool.AddLayer("测试默认", 1));   // an existing layer is returned unchanged
+            Assert.Equal(7, LayerTool.GetLayerColor("测试默认"));
+            LayerTool.AddLayer("测试红", 1);
+            LayerTool.AddLayer("测试不打印", 3, false);
+            LayerTool.AddLayer("测试RGB", 10, 20, 30);
+            ObjectId weight = LayerTool.AddLayer("测试线宽", 1, 2, 3, LineWeight.LineWeight050);
+            Assert.Equal(weight, LayerTool.AddLayer("测试线宽", 1, 2, 3, LineWeight.LineWeight050));
+            Assert.Equal(1, LayerTool.GetLayerColor("测试红"));
+            Assert.False(LayerTool.GetLayer("测试不打印").IsPlottable);
+            Color rgb = LayerTool.GetLayerColorc("测试RGB");
             Assert.Equal(new byte[] { 10, 20, 30 }, new[] { rgb.Red, rgb.Green, rgb.Blue });
-            Assert.Equal(LineWeight.LineWeight050, LayerTool.GetLayer("L4线宽").LineWeight);
-            Assert.Equal(new[] { "L4默认", "L4红", "L4不打印", "L4RGB", "L4线宽" }, LayerTool.GetAllLayerNames().Where(n => n.StartsWith("L4")));
+            Assert.Equal(LineWeight.LineWeight050, LayerTool.GetLayer("测试线宽").LineWeight);
+            Assert.Equal(new[] { "测试默认", "测试红", "测试不打印", "测试RGB", "测试线宽" }, LayerTool.GetAllLayerNames().Where(n => n.StartsWith("测试")));
             Assert.Contains("绿地率", LayerTool.GetAllLayerNames());
             Assert.True(LayerTool.LayerExist("绿地率"));
             Assert.False(LayerTool.LayerExist("无此层"));
@@ -239,10 +239,10 @@ namespace EvdaRen.Tests
             Assert.True(LayerTool.GetLayer("绿地率").IsOff);
             LayerTool.TurnLayerOn("绿地率");
             Assert.False(LayerTool.GetLayer("绿地率").IsOff);
-            LayerTool.TurnLayerOffByQZ("L4");
-            Assert.True(LayerTool.GetLayer("L4红").IsOff && LayerTool.GetLayer("L4线宽").IsOff && !LayerTool.GetLayer("绿地率").IsOff);
-            LayerTool.TurnLayerOnByQZ("L4");
-            Assert.False(LayerTool.GetLayer("L4红").IsOff);
+            LayerTool.TurnLayerOffByQZ("测试");
+            Assert.True(LayerTool.GetLayer("测试红").IsOff && LayerTool.GetLayer("测试线宽").IsOff && !LayerTool.GetLayer("绿地率").IsOff);
+            LayerTool.TurnLayerOnByQZ("测试");
+            Assert.False(LayerTool.GetLayer("测试红").IsOff);
             // emptied: one layer, layers by prefix, only the entities tagged with xdata
             LayerTool.KeepLayerExsitAndEmpty("小型车位");
             Assert.Empty(SelectTool.SSAllGetByLayle("小型车位"));
@@ -259,22 +259,22 @@ namespace EvdaRen.Tests
                 LayerTool.RemoveLayer("绿地率");
                 LayerTool.RemoveLayer("0");
                 LayerTool.RemoveLayer("无此层");
-                LayerTool.RemoveLayer("L4默认");
+                LayerTool.RemoveLayer("测试默认");
             }));
-            Assert.False(LayerTool.LayerExist("L4默认"));
+            Assert.False(LayerTool.LayerExist("测试默认"));
             Assert.False(LayerTool.DeleteLayer("0"));
             Assert.False(LayerTool.DeleteLayer("无此层"));
             Assert.False(LayerTool.DeleteLayer("绿地率"));   // still holds entities
-            Assert.True(LayerTool.DeleteLayer("L4红"));
-            Assert.False(LayerTool.LayerExist("L4红"));
-            db.Clayer = LayerTool.GetLayer("L4不打印").ObjectId;
-            Assert.False(LayerTool.DeleteLayer("L4不打印"));
+            Assert.True(LayerTool.DeleteLayer("测试红"));
+            Assert.False(LayerTool.LayerExist("测试红"));
+            db.Clayer = LayerTool.GetLayer("测试不打印").ObjectId;
+            Assert.False(LayerTool.DeleteLayer("测试不打印"));
             // kept with a colour: an existing layer recoloured, a new one made (current layer back to 0)
-            Assert.Equal(LayerTool.GetLayer("L4RGB").ObjectId, LayerTool.KeepLayerExsitAndColor("L4RGB", 5));
-            Assert.Equal(5, LayerTool.GetLayerColor("L4RGB"));
-            Assert.Equal(ColorMethod.ByAci, LayerTool.GetLayerColorc("L4RGB").ColorMethod);
-            LayerTool.KeepLayerExsitAndEmpty("L4新", 6);
-            Assert.Equal(6, LayerTool.GetLayerColor("L4新"));
+            Assert.Equal(LayerTool.GetLayer("测试RGB").ObjectId, LayerTool.KeepLayerExsitAndColor("测试RGB", 5));
+            Assert.Equal(5, LayerTool.GetLayerColor("测试RGB"));
+            Assert.Equal(ColorMethod.ByAci, LayerTool.GetLayerColorc("测试RGB").ColorMethod);
+            LayerTool.KeepLayerExsitAndEmpty("测试新", 6);
+            Assert.Equal(6, LayerTool.GetLayerColor("测试新"));
             LayerTool.KeepLayerExsitAndEmpty("绿地率", 6);   // a layer in use is emptied, then made anew
             Assert.True(SelectTool.SSAllGetByLayle("绿地率").Count == 0 && LayerTool.GetLayerColor("绿地率") == 6);
             Assert.Equal(LayerTool.GetLayer("0").ObjectId, db.Clayer);

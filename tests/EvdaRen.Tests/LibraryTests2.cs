@@ -27,27 +27,27 @@ namespace EvdaRen.Tests
         {
             Database db = Cad.Open(null).Database;
             CommandLine.Input("0,0\n10,0\n0,0\n4,3\n0,0\n10,0\nC\n10,10\nC\n5,5\n8,9\n20,10\n20,1.5\n");
-            Line line = JigTool.DrawingLineJig("L6", "起点", "终点");
+            Line line = JigTool.DrawingLineJig("草图", "起点", "终点");
             Assert.Equal(new[] { new Point3d(0, 0, 0), new Point3d(10, 0, 0) }, new[] { line.StartPoint, line.EndPoint });
-            Assert.Equal("L6", line.Layer);
+            Assert.Equal("草图", line.Layer);
             Point2dCollection corners;
-            Polyline rect = JigTool.DrawingRectangJig("L6", out corners);
+            Polyline rect = JigTool.DrawingRectangJig("草图", out corners);
             Assert.Equal(new Point2d(4, 3), corners[2]);
             Assert.Equal(new[] { new Point3d(0, 0, 0), new Point3d(4, 0, 0), new Point3d(4, 3, 0), new Point3d(0, 3, 0), new Point3d(0, 0, 0) },
                 Enumerable.Range(0, 5).Select(rect.GetPoint3dAt));
             // C closes the outline by repeating the first point, and is refused below three vertices
-            Polyline pl = JigTool.DrawPolylineJig("L6");
+            Polyline pl = JigTool.DrawPolylineJig("草图");
             Assert.Equal(new[] { new Point3d(0, 0, 0), new Point3d(10, 0, 0), new Point3d(10, 10, 0), new Point3d(0, 0, 0) },
                 Enumerable.Range(0, 4).Select(pl.GetPoint3dAt));
-            Circle circle = JigTool.DrawingCircleJig("L6");
+            Circle circle = JigTool.DrawingCircleJig("草图");
             Assert.Equal(new Point3d(5, 5, 0), circle.Center);
             Assert.Equal(5, circle.Radius);   // (5,5) to (8,9)
             Assert.Equal(new Entity[] { rect, pl }, Ents(db));
             // leader from a vertex to the text at the picked point
-            JigTool.DrawingLeaderJig(new Point3d(10, 10, 0), "引注", "L6", 2.5, 1, 0.5);
+            JigTool.DrawingLeaderJig(new Point3d(10, 10, 0), "引注", "草图", 2.5, 1, 0.5);
             // leader from where the ray from the centre to the picked point leaves the rectangle
             MText text2;
-            Leader leader2 = JigTool.DrawingLeaderJig(new Point3d(2, 1.5, 0), rect, "外引", "L6", 2.5, 1, 0.5, out text2);
+            Leader leader2 = JigTool.DrawingLeaderJig(new Point3d(2, 1.5, 0), rect, "外引", "草图", 2.5, 1, 0.5, out text2);
             List<Entity> ents = Ents(db).Skip(2).ToList();
             var text = (MText)ents[0];
             var leader = (Leader)ents[1];
@@ -59,10 +59,10 @@ namespace EvdaRen.Tests
             Assert.Equal(new[] { new Point3d(4, 1.5, 0), new Point3d(20, 1.5, 0) }, new[] { leader2.VertexAt(0), leader2.VertexAt(1) });
             Assert.Equal(1, leader2.Dimasz);
             // cancelled or ended with Enter: nothing drawn
-            Assert.Null(JigTool.DrawingLineJig("L6", "起点", "终点"));
+            Assert.Null(JigTool.DrawingLineJig("草图", "起点", "终点"));
             CommandLine.Input("\n");
-            Assert.Null(JigTool.DrawPolylineJig("L6"));
-            Assert.Null(JigTool.DrawingCircleJig("L6"));
+            Assert.Null(JigTool.DrawPolylineJig("草图"));
+            Assert.Null(JigTool.DrawingCircleJig("草图"));
             Assert.Equal(6, Ents(db).Count);
         }
 
