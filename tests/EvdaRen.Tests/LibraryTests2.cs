@@ -174,13 +174,13 @@ namespace EvdaRen.Tests
         {
             Document doc = Cad.Open(null);
             CommandLine.Load(typeof(LibraryTests2).Assembly);
-            CADCommand.SendStringToExecute("L10ECHO");   // the helper adds the space that submits it
-            Assert.Contains("\nCommand: L10ECHO\n文字: 甲\n回显:甲", Cad.Run("甲\n"));
-            CADCommand.SendStringToExecuteNoShow("L10ECHO 乙 ");
+            CADCommand.SendStringToExecute("ECHO");   // the helper adds the space that submits it
+            Assert.Contains("\nCommand: ECHO\n文字: 甲\n回显:甲", Cad.Run("甲\n"));
+            CADCommand.SendStringToExecuteNoShow("ECHO 乙 ");
             Assert.Contains("\n回显:乙", Cad.Run(""));
-            CommandTool.SendCommand(doc, new[] { "L10ECHO ", "丙\n" });
+            CommandTool.SendCommand(doc, new[] { "ECHO ", "丙\n" });
             Assert.Contains("\n回显:丙", Cad.Run(""));
-            CommandTool.SendCommand(doc, "L10ECHO 丁 ");
+            CommandTool.SendCommand(doc, "ECHO 丁 ");
             Assert.Contains("\n回显:丁", Cad.Run(""));
             CADCommand.CloseOsmode();
             Assert.Equal(0, Convert.ToInt32(Application.GetSystemVariable("OSMODE")));
@@ -193,10 +193,10 @@ namespace EvdaRen.Tests
         }
     }
 
-    /// <summary>L10用的命令：读一段文字并写回</summary>
-    public static class L10Commands
+    /// <summary>测试用的命令：读一段文字并写回</summary>
+    public static class EchoCommands
     {
-        [CommandMethod("L10ECHO")]
+        [CommandMethod("ECHO")]
         public static void Echo()
         {
             CoutTool.Message("回显:" + CinTool.GetString("文字"));
