@@ -15,7 +15,7 @@ namespace EvdaRen.Tests
     /// <summary>
     /// BaseTools的公共工具（交互绘图、几何、块与外部参照、高亮、命令）
     /// </summary>
-    public class LibraryTests2
+    public class JigGeometryBlockHighlightCommandTests
     {
         static string Data(string name)
         {
@@ -173,7 +173,7 @@ namespace EvdaRen.Tests
         public void CADCommand_and_CommandTool_send_commands_and_set_system_variables()
         {
             Document doc = Cad.Open(null);
-            CommandLine.Load(typeof(LibraryTests2).Assembly);
+            CommandLine.Load(typeof(JigGeometryBlockHighlightCommandTests).Assembly);
             CADCommand.SendStringToExecute("ECHO");   // the helper adds the space that submits it
             Assert.Contains("\nCommand: ECHO\n文字: 甲\n回显:甲", Cad.Run("甲\n"));
             CADCommand.SendStringToExecuteNoShow("ECHO 乙 ");
