@@ -287,17 +287,17 @@ namespace Autodesk.AutoCAD.EditorInput
                 TypedValue v = values[i++];
                 string s = Convert.ToString(v.Value);
                 bool r;
-                if (v.TypeCode == -4 && s.EndsWith(">"))
+                if (v.TypeCode == (int)DxfCode.Operator && s.EndsWith(">"))
                     break;
-                if (v.TypeCode == -4)
+                if (v.TypeCode == (int)DxfCode.Operator)
                     r = Group(e, ref i, s.TrimStart('<').ToLowerInvariant());
-                else if (v.TypeCode == 0)
+                else if (v.TypeCode == (int)DxfCode.Start)
                     r = Wild(e.DxfName, s);
-                else if (v.TypeCode == 8)
+                else if (v.TypeCode == (int)DxfCode.LayerName)
                     r = Wild(e.Layer, s);
-                else if (v.TypeCode == 2)
+                else if (v.TypeCode == (int)DxfCode.BlockName)
                     r = e is BlockReference && Wild(((BlockReference)e).Name, s);
-                else if (v.TypeCode == 10)
+                else if (v.TypeCode == (int)DxfCode.Coordinates)
                     r = v.Value is Point3d && MainPoint(e).IsEqualTo((Point3d)v.Value);
                 else
                     r = false;
