@@ -203,7 +203,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                     e = t;
                     break;
                 case "MTEXT":
-                    var mt = new MText
+                    e = new MText
                     {
                         Location = r.P(10),
                         TextHeight = r.D(40, 2.5),
@@ -212,7 +212,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
                         Contents = string.Concat(r.G.Where(g => g.Code == 3).Select(g => g.Value)) + r.S(1),
                         Rotation = r.Has(11) ? new Vector2d(r.D(11), r.D(21)).Angle : r.D(50)
                     };
-                    e = mt;
                     break;
                 case "INSERT":
                     e = new BlockReference(r.P(10), ObjectId.Null) { ScaleFactors = new Scale3d(r.D(41, 1), r.D(42, 1), r.D(43, 1)), Rotation = r.D(50) * deg };
