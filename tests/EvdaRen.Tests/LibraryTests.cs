@@ -57,7 +57,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L1_SelectTool_selects_by_prompt_type_layer_block_window_fence_pick_implied_last_and_point()
+        public void SelectTool_selects_by_prompt_type_layer_block_window_fence_pick_implied_last_and_point()
         {
             Document doc = Cad.Open("building.dxf");
             var poly = new[] { SelectTool.FilterType.LWPOLYLINE };
@@ -116,7 +116,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L2_CinTool_reads_each_kind_of_answer_and_CoutTool_writes_messages()
+        public void CinTool_reads_each_kind_of_answer_and_CoutTool_writes_messages()
         {
             Cad.Open(null);
             string file = typeof(LibraryTests).Assembly.Location, dir = System.IO.Path.GetDirectoryName(file);
@@ -152,7 +152,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L3_DrawingTool_draws_entities_leaders_groups_arrow_lines_and_axes()
+        public void DrawingTool_draws_entities_leaders_groups_arrow_lines_and_axes()
         {
             Database db = Cad.Open(null).Database;
             LayerTool.AddLayer("标注");
@@ -214,23 +214,23 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L4_LayerTool_adds_lists_switches_empties_and_deletes_layers()
+        public void LayerTool_adds_lists_switches_empties_and_deletes_layers()
         {
             Database db = Cad.Open("site.dxf").Database;
-            ObjectId plain = LayerTool.AddLayer("L4默认");
-            Assert.Equal(plain, LayerTool.AddLayer("L4默认", 1));   // an existing layer is returned unchanged
-            Assert.Equal(7, LayerTool.GetLayerColor("L4默认"));
-            LayerTool.AddLayer("L4红", 1);
-            LayerTool.AddLayer("L4不打印", 3, false);
-            LayerTool.AddLayer("L4RGB", 10, 20, 30);
-            ObjectId weight = LayerTool.AddLayer("L4线宽", 1, 2, 3, LineWeight.LineWeight050);
-            Assert.Equal(weight, LayerTool.AddLayer("L4线宽", 1, 2, 3, LineWeight.LineWeight050));
-            Assert.Equal(1, LayerTool.GetLayerColor("L4红"));
-            Assert.False(LayerTool.GetLayer("L4不打印").IsPlottable);
-            Color rgb = LayerTool.GetLayerColorc("L4RGB");
+            ObjectId plain = LayerTool.AddLayer("测试默认");
+            Assert.Equal(plain, LayerTool.AddLayer("测试默认", 1));   // an existing layer is returned unchanged
+            Assert.Equal(7, LayerTool.GetLayerColor("测试默认"));
+            LayerTool.AddLayer("测试红", 1);
+            LayerTool.AddLayer("测试不打印", 3, false);
+            LayerTool.AddLayer("测试RGB", 10, 20, 30);
+            ObjectId weight = LayerTool.AddLayer("测试线宽", 1, 2, 3, LineWeight.LineWeight050);
+            Assert.Equal(weight, LayerTool.AddLayer("测试线宽", 1, 2, 3, LineWeight.LineWeight050));
+            Assert.Equal(1, LayerTool.GetLayerColor("测试红"));
+            Assert.False(LayerTool.GetLayer("测试不打印").IsPlottable);
+            Color rgb = LayerTool.GetLayerColorc("测试RGB");
             Assert.Equal(new byte[] { 10, 20, 30 }, new[] { rgb.Red, rgb.Green, rgb.Blue });
-            Assert.Equal(LineWeight.LineWeight050, LayerTool.GetLayer("L4线宽").LineWeight);
-            Assert.Equal(new[] { "L4默认", "L4红", "L4不打印", "L4RGB", "L4线宽" }, LayerTool.GetAllLayerNames().Where(n => n.StartsWith("L4")));
+            Assert.Equal(LineWeight.LineWeight050, LayerTool.GetLayer("测试线宽").LineWeight);
+            Assert.Equal(new[] { "测试默认", "测试红", "测试不打印", "测试RGB", "测试线宽" }, LayerTool.GetAllLayerNames().Where(n => n.StartsWith("测试")));
             Assert.Contains("绿地率", LayerTool.GetAllLayerNames());
             Assert.True(LayerTool.LayerExist("绿地率"));
             Assert.False(LayerTool.LayerExist("无此层"));
@@ -239,10 +239,10 @@ namespace EvdaRen.Tests
             Assert.True(LayerTool.GetLayer("绿地率").IsOff);
             LayerTool.TurnLayerOn("绿地率");
             Assert.False(LayerTool.GetLayer("绿地率").IsOff);
-            LayerTool.TurnLayerOffByQZ("L4");
-            Assert.True(LayerTool.GetLayer("L4红").IsOff && LayerTool.GetLayer("L4线宽").IsOff && !LayerTool.GetLayer("绿地率").IsOff);
-            LayerTool.TurnLayerOnByQZ("L4");
-            Assert.False(LayerTool.GetLayer("L4红").IsOff);
+            LayerTool.TurnLayerOffByQZ("测试");
+            Assert.True(LayerTool.GetLayer("测试红").IsOff && LayerTool.GetLayer("测试线宽").IsOff && !LayerTool.GetLayer("绿地率").IsOff);
+            LayerTool.TurnLayerOnByQZ("测试");
+            Assert.False(LayerTool.GetLayer("测试红").IsOff);
             // emptied: one layer, layers by prefix, only the entities tagged with xdata
             LayerTool.KeepLayerExsitAndEmpty("小型车位");
             Assert.Empty(SelectTool.SSAllGetByLayle("小型车位"));
@@ -259,29 +259,29 @@ namespace EvdaRen.Tests
                 LayerTool.RemoveLayer("绿地率");
                 LayerTool.RemoveLayer("0");
                 LayerTool.RemoveLayer("无此层");
-                LayerTool.RemoveLayer("L4默认");
+                LayerTool.RemoveLayer("测试默认");
             }));
-            Assert.False(LayerTool.LayerExist("L4默认"));
+            Assert.False(LayerTool.LayerExist("测试默认"));
             Assert.False(LayerTool.DeleteLayer("0"));
             Assert.False(LayerTool.DeleteLayer("无此层"));
             Assert.False(LayerTool.DeleteLayer("绿地率"));   // still holds entities
-            Assert.True(LayerTool.DeleteLayer("L4红"));
-            Assert.False(LayerTool.LayerExist("L4红"));
-            db.Clayer = LayerTool.GetLayer("L4不打印").ObjectId;
-            Assert.False(LayerTool.DeleteLayer("L4不打印"));
+            Assert.True(LayerTool.DeleteLayer("测试红"));
+            Assert.False(LayerTool.LayerExist("测试红"));
+            db.Clayer = LayerTool.GetLayer("测试不打印").ObjectId;
+            Assert.False(LayerTool.DeleteLayer("测试不打印"));
             // kept with a colour: an existing layer recoloured, a new one made (current layer back to 0)
-            Assert.Equal(LayerTool.GetLayer("L4RGB").ObjectId, LayerTool.KeepLayerExsitAndColor("L4RGB", 5));
-            Assert.Equal(5, LayerTool.GetLayerColor("L4RGB"));
-            Assert.Equal(ColorMethod.ByAci, LayerTool.GetLayerColorc("L4RGB").ColorMethod);
-            LayerTool.KeepLayerExsitAndEmpty("L4新", 6);
-            Assert.Equal(6, LayerTool.GetLayerColor("L4新"));
+            Assert.Equal(LayerTool.GetLayer("测试RGB").ObjectId, LayerTool.KeepLayerExsitAndColor("测试RGB", 5));
+            Assert.Equal(5, LayerTool.GetLayerColor("测试RGB"));
+            Assert.Equal(ColorMethod.ByAci, LayerTool.GetLayerColorc("测试RGB").ColorMethod);
+            LayerTool.KeepLayerExsitAndEmpty("测试新", 6);
+            Assert.Equal(6, LayerTool.GetLayerColor("测试新"));
             LayerTool.KeepLayerExsitAndEmpty("绿地率", 6);   // a layer in use is emptied, then made anew
             Assert.True(SelectTool.SSAllGetByLayle("绿地率").Count == 0 && LayerTool.GetLayerColor("绿地率") == 6);
             Assert.Equal(LayerTool.GetLayer("0").ObjectId, db.Clayer);
         }
 
         [Fact]
-        public void L5_XdataTool_tags_entities_and_XdataTool1_stores_tables_of_xdata()
+        public void XdataTool_tags_entities_and_XdataTool1_stores_tables_of_xdata()
         {
             Database db = Cad.Open(null).Database;
             ObjectId tagged = db.ToModelSpace(new Line(new Point3d(0, 0, 0), new Point3d(10, 0, 0)));

@@ -15,7 +15,7 @@ namespace EvdaRen.Tests
     /// <summary>
     /// BaseTools的公共工具（交互绘图、几何、块与外部参照、高亮、命令）
     /// </summary>
-    public class LibraryTests2
+    public class JigGeometryBlockHighlightCommandTests
     {
         static string Data(string name)
         {
@@ -23,31 +23,31 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L6_JigTool_draws_lines_rectangles_polylines_circles_and_leaders_from_picked_points()
+        public void JigTool_draws_lines_rectangles_polylines_circles_and_leaders_from_picked_points()
         {
             Database db = Cad.Open(null).Database;
             CommandLine.Input("0,0\n10,0\n0,0\n4,3\n0,0\n10,0\nC\n10,10\nC\n5,5\n8,9\n20,10\n20,1.5\n");
-            Line line = JigTool.DrawingLineJig("L6", "起点", "终点");
+            Line line = JigTool.DrawingLineJig("草图", "起点", "终点");
             Assert.Equal(new[] { new Point3d(0, 0, 0), new Point3d(10, 0, 0) }, new[] { line.StartPoint, line.EndPoint });
-            Assert.Equal("L6", line.Layer);
+            Assert.Equal("草图", line.Layer);
             Point2dCollection corners;
-            Polyline rect = JigTool.DrawingRectangJig("L6", out corners);
+            Polyline rect = JigTool.DrawingRectangJig("草图", out corners);
             Assert.Equal(new Point2d(4, 3), corners[2]);
             Assert.Equal(new[] { new Point3d(0, 0, 0), new Point3d(4, 0, 0), new Point3d(4, 3, 0), new Point3d(0, 3, 0), new Point3d(0, 0, 0) },
                 Enumerable.Range(0, 5).Select(rect.GetPoint3dAt));
             // C closes the outline by repeating the first point, and is refused below three vertices
-            Polyline pl = JigTool.DrawPolylineJig("L6");
+            Polyline pl = JigTool.DrawPolylineJig("草图");
             Assert.Equal(new[] { new Point3d(0, 0, 0), new Point3d(10, 0, 0), new Point3d(10, 10, 0), new Point3d(0, 0, 0) },
                 Enumerable.Range(0, 4).Select(pl.GetPoint3dAt));
-            Circle circle = JigTool.DrawingCircleJig("L6");
+            Circle circle = JigTool.DrawingCircleJig("草图");
             Assert.Equal(new Point3d(5, 5, 0), circle.Center);
             Assert.Equal(5, circle.Radius);   // (5,5) to (8,9)
             Assert.Equal(new Entity[] { rect, pl }, Ents(db));
             // leader from a vertex to the text at the picked point
-            JigTool.DrawingLeaderJig(new Point3d(10, 10, 0), "引注", "L6", 2.5, 1, 0.5);
+            JigTool.DrawingLeaderJig(new Point3d(10, 10, 0), "引注", "草图", 2.5, 1, 0.5);
             // leader from where the ray from the centre to the picked point leaves the rectangle
             MText text2;
-            Leader leader2 = JigTool.DrawingLeaderJig(new Point3d(2, 1.5, 0), rect, "外引", "L6", 2.5, 1, 0.5, out text2);
+            Leader leader2 = JigTool.DrawingLeaderJig(new Point3d(2, 1.5, 0), rect, "外引", "草图", 2.5, 1, 0.5, out text2);
             List<Entity> ents = Ents(db).Skip(2).ToList();
             var text = (MText)ents[0];
             var leader = (Leader)ents[1];
@@ -59,15 +59,15 @@ namespace EvdaRen.Tests
             Assert.Equal(new[] { new Point3d(4, 1.5, 0), new Point3d(20, 1.5, 0) }, new[] { leader2.VertexAt(0), leader2.VertexAt(1) });
             Assert.Equal(1, leader2.Dimasz);
             // cancelled or ended with Enter: nothing drawn
-            Assert.Null(JigTool.DrawingLineJig("L6", "起点", "终点"));
+            Assert.Null(JigTool.DrawingLineJig("草图", "起点", "终点"));
             CommandLine.Input("\n");
-            Assert.Null(JigTool.DrawPolylineJig("L6"));
-            Assert.Null(JigTool.DrawingCircleJig("L6"));
+            Assert.Null(JigTool.DrawPolylineJig("草图"));
+            Assert.Null(JigTool.DrawingCircleJig("草图"));
             Assert.Equal(6, Ents(db).Count);
         }
 
         [Fact]
-        public void L7_GeometryAlgorithmFunc_computes_extents_crossings_distances_and_offset_points()
+        public void GeometryAlgorithmFunc_computes_extents_crossings_distances_and_offset_points()
         {
             Database db = Cad.Open("site.dxf").Database;
             Assert.Equal(new[] { new Point3d(0, 100, 0), new Point3d(200, 100, 0), new Point3d(200, 0, 0), new Point3d(0, 0, 0) },
@@ -110,7 +110,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L8_PointSymbolTool_and_XrefTools_bring_drawings_in_as_blocks_references_and_xrefs()
+        public void PointSymbolTool_and_XrefTools_bring_drawings_in_as_blocks_references_and_xrefs()
         {
             Database db = Cad.Open(null).Database;
             Assert.False(PointSymbolTool.ImportEntityFromDwg(Data("无此图.dxf")));
@@ -140,7 +140,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L9_HighlightEntTool_flashes_zooms_and_selects_and_EntPropertyTool_sets_colours()
+        public void HighlightEntTool_flashes_zooms_and_selects_and_EntPropertyTool_sets_colours()
         {
             Document doc = Cad.Open(null);
             Database db = doc.Database;
@@ -170,17 +170,17 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void L10_CADCommand_and_CommandTool_send_commands_and_set_system_variables()
+        public void CADCommand_and_CommandTool_send_commands_and_set_system_variables()
         {
             Document doc = Cad.Open(null);
-            CommandLine.Load(typeof(LibraryTests2).Assembly);
-            CADCommand.SendStringToExecute("L10ECHO");   // the helper adds the space that submits it
-            Assert.Contains("\nCommand: L10ECHO\n文字: 甲\n回显:甲", Cad.Run("甲\n"));
-            CADCommand.SendStringToExecuteNoShow("L10ECHO 乙 ");
+            CommandLine.Load(typeof(JigGeometryBlockHighlightCommandTests).Assembly);
+            CADCommand.SendStringToExecute("ECHO");   // the helper adds the space that submits it
+            Assert.Contains("\nCommand: ECHO\n文字: 甲\n回显:甲", Cad.Run("甲\n"));
+            CADCommand.SendStringToExecuteNoShow("ECHO 乙 ");
             Assert.Contains("\n回显:乙", Cad.Run(""));
-            CommandTool.SendCommand(doc, new[] { "L10ECHO ", "丙\n" });
+            CommandTool.SendCommand(doc, new[] { "ECHO ", "丙\n" });
             Assert.Contains("\n回显:丙", Cad.Run(""));
-            CommandTool.SendCommand(doc, "L10ECHO 丁 ");
+            CommandTool.SendCommand(doc, "ECHO 丁 ");
             Assert.Contains("\n回显:丁", Cad.Run(""));
             CADCommand.CloseOsmode();
             Assert.Equal(0, Convert.ToInt32(Application.GetSystemVariable("OSMODE")));
@@ -193,10 +193,10 @@ namespace EvdaRen.Tests
         }
     }
 
-    /// <summary>L10用的命令：读一段文字并写回</summary>
-    public static class L10Commands
+    /// <summary>测试用的命令：读一段文字并写回</summary>
+    public static class EchoCommands
     {
-        [CommandMethod("L10ECHO")]
+        [CommandMethod("ECHO")]
         public static void Echo()
         {
             CoutTool.Message("回显:" + CinTool.GetString("文字"));
