@@ -73,7 +73,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void file_helpers_read_the_registry_and_handle_what_is_missing()
+        public void File_helpers_read_the_registry_and_handle_what_is_missing()
         {
             string dir = NewDir();
             // error log: nothing to read or clear before the first entry
@@ -100,7 +100,7 @@ namespace EvdaRen.Tests
         }
 
         [Fact]
-        public void process_helpers_reach_localhost_copy_files_and_report_unknown_hosts_and_missing_files()
+        public void Process_helpers_reach_localhost_copy_files_and_report_unknown_hosts_and_missing_files()
         {
             Assert.True(NetWorkHelper.PingIpOrDomainName("localhost"));
             // no host: the exception is caught (Mono pings this machine for "", and a name to look up would leave localhost)
